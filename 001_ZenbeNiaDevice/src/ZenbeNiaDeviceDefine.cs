@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 using ZenbeNia.Device.Core;
 
 namespace ZenbeNia.Device
@@ -85,6 +86,54 @@ namespace ZenbeNia.Device
         /// ding
         /// </summary>
         ScanValun = 3,
+    };
+    #endregion
+
+    #region 系统时间结构
+    /// <summary>
+    /// 系统时间(SpSetTime)
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct SystemTime
+    {
+        public ushort wYear;
+        public ushort wMonth;
+        public ushort wDayOfWeek;
+        public ushort wDay;
+        public ushort wHour;
+        public ushort wMinute;
+        public ushort wSecond;
+        public ushort wMilliseconds;
+    };
+    #endregion
+
+    #region 显示模式结构
+    /// <summary>
+    /// 显示模式(ChangeDisplaySettingsEx)
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct DEVMODE
+    {
+        public short dmSize;
+        public int dmFields;
+        public int dmDisplayOrientation;
+    };
+    #endregion
+
+    #region WIFI加载标志
+    /// <summary>
+    /// WIFI模块加载标志
+    /// </summary>
+    public enum ELoadFlag
+    {
+        /// <summary>
+        /// 未加载
+        /// </summary>
+        Unloaded = 0,
+        /// <summary>
+        /// 已加载
+        /// </summary>
+        Loaded = 1
     };
     #endregion
 } 

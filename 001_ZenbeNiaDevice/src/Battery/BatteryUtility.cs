@@ -1,43 +1,9 @@
 using System;
 
-using ZenbeNia.Device.API;
 using System.Threading;
 
 namespace ZenbeNia.Device.Battery
 {
-    /// <summary>
-    /// 电池电量大小值
-    /// </summary>
-    public enum BatvalueEnum
-    {
-        /// <summary>
-        /// 电量异常
-        /// </summary>
-        xLow = 0,
-        /// <summary>
-        /// 电量中
-        /// </summary>
-        Low = 1,
-        /// <summary>
-        /// 电量足
-        /// </summary>
-        Normal = 2,
-        /// <summary>
-        /// 电量最大
-        /// </summary>
-        High = 3,
-        /// <summary>
-        /// 电量充足
-        /// </summary>
-        xHigh = 4,
-        /// <summary>
-        /// 无状态 
-        /// </summary>
-        None = 9
-
-    }
-
-
     /// <summary>
     /// 电池工具类
     /// </summary>
@@ -313,7 +279,7 @@ namespace ZenbeNia.Device.Battery
                     // is reported on every check.
                     if (batvalue == BatvalueEnum.xLow || (batvalue != lastValue))
                     {
-                        if (psta == PowerStatus.Batery)
+                        if (psta == PowerStatus.Battery)
                         {
                             batchange.Invoke(batvalue, psta);
                             switch (batvalue)

@@ -19,7 +19,7 @@ namespace ZenbeNia.Device.Cashbox
         {
             // Delegates to the native layer with no return value, so a failed drawer open is not
             // reported to the caller.
-            NativeDeviceApi.OpenCashDrawer();
+            PosModule.SpOpenMoney();
         }
     }
 }

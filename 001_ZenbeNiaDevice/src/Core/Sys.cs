@@ -38,7 +38,7 @@ namespace ZenbeNia.Device.Core
         {
             // Check the platform before touching hardware, so an unsupported device fails with an
             // exception instead of a native call result.
-            if (PosModule.IsSupoinNK() == false)
+            if (PosModule.IsSolviraNK() == false)
             {
                 throw new Exception("Hardware platform is not supported");
             }
@@ -184,7 +184,7 @@ namespace ZenbeNia.Device.Core
         /// </summary>
         public static bool IsSupoinNK()
         {
-            return PosModule.IsSupoinNK();
+            return PosModule.IsSolviraNK();
         }
         #endregion
         #region 自动休眠

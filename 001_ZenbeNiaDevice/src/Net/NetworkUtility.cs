@@ -3,12 +3,6 @@ using System.Windows.Forms;
 
 namespace ZenbeNia.Device.Net
 {
-    /// <summary>
-    /// 发生信号改变事件
-    /// </summary>
-    /// <param name="semaphore"></param>
-    public delegate void NetworkSemaphoreHandler(SemaphoreType semaphore);
-
     public class NetworkUtility:DeviceMessager
     {
         private static NetworkUtility _instance = null;

@@ -19,7 +19,7 @@ namespace ZenbeNia.Device.Print
             
                 // Returns 0 on success and a nonzero code from the remarks list otherwise; callers
                 // must check it, since no exception is thrown.
-                return NativeDeviceApi.PrinterInitialize();
+                return PosModule.YkInit();
 
         }
 
@@ -35,7 +35,7 @@ namespace ZenbeNia.Device.Print
         public static int Deinitilize()
         {
             
-                return NativeDeviceApi.PrinterDeinitialize();
+                return PosModule.YkClose();
 
         }
 
@@ -54,7 +54,7 @@ namespace ZenbeNia.Device.Print
 
             // Sends the string straight to the native printer; any failure appears only in the
             // returned code.
-            return NativeDeviceApi.PrinterPrintData(data);
+            return PosModule.YkPrintStr(data);
 
         }
 
@@ -80,7 +80,7 @@ namespace ZenbeNia.Device.Print
             
                 // The barcode type is passed as its integer value, and height (0-255), wide (2-4)
                 // and text length (under 4096) are not checked here.
-                return NativeDeviceApi.PrinterPrintBarcode((int)type, barcodetext, height, wide, style);
+                return PosModule.YkPrintBarcode((int)type, barcodetext, height, wide, style);
 
         }
 

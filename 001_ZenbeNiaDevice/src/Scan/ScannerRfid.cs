@@ -53,7 +53,7 @@ private const string TOO_MANY_TAGS = "TOO_MANY_TAGS";
 /// <returns>true:成功, false:失败</returns>
 public static int Initilize()
 {
-            return NativeDeviceApi.RfidInitialize();
+            return PosModule.SpRPwrOn();
 
 }
 
@@ -62,7 +62,7 @@ public static int Initilize()
 /// </summary>
 public static void Deinitilize()
 {
-        NativeDeviceApi.RfidDeinitialize();
+        PosModule.SpRPwrOff();
         return;
 
 }
@@ -73,7 +73,7 @@ public static void Deinitilize()
 /// <returns>true:成功, false:失败</returns>
 public static bool StartScanThread()
 {
-            return NativeDeviceApi.RfidStartScan();
+            return PosModule.SpRStartScan();
 
 }
 
@@ -90,7 +90,7 @@ public static bool StartScanThread(bool clearBufferlist)
             ClearRFIDList();
         }
 
-            return NativeDeviceApi.RfidStartScan();
+            return PosModule.SpRStartScan();
 
 }
 
@@ -100,7 +100,7 @@ public static bool StartScanThread(bool clearBufferlist)
 /// <returns>true:成功, false:失败</returns>
 public static bool StopScanThread()
 {
-            return NativeDeviceApi.RfidStopScan();
+            return PosModule.SpRStopScan();
 
 }
 
@@ -115,7 +115,7 @@ public static bool SetScanConfig(RFIDScanLen scanLen, RFIDScanQty scanQty)
     
             // Enum values are passed as their underlying integers, so the enum numbering must
             // match what the native config expects.
-            return NativeDeviceApi.RfidSetConfig((int)scanLen, (int)scanQty);
+            return PosModule.SpRConfig((int)scanLen, (int)scanQty);
 
 }
 
@@ -129,14 +129,14 @@ public static string[] ReadRFIDList()
         byte[] buf = new byte[bufSize];
 
         int bytesCopied = 0;
-        NativeDeviceApi.RfidReadTags(buf, bufSize, ref bytesCopied);
+        PosModule.SpRGetResult(buf, bufSize, ref bytesCopied);
         // bytesCopied is compared doubled, treating it as a character count against a byte buffer;
         // for example 600 copied needs 1200 bytes, so the read is retried once with 5000 bytes.
         if (bufSize<(bytesCopied*2))
         {
            bufSize=5000;
            buf = new byte[bufSize];
-           NativeDeviceApi.RfidReadTags(buf, bufSize, ref bytesCopied);
+           PosModule.SpRGetResult(buf, bufSize, ref bytesCopied);
         }
 
         // Decodes the whole buffer as UTF-16, two bytes per character, so a 1000-byte buffer holds
@@ -169,7 +169,7 @@ public static void ClearRFIDList()
         // Scanning is stopped before clearing, so after this call, including via
         // StartScanThread(true), the reader is no longer scanning until restarted.
         StopScanThread();
-        NativeDeviceApi.RfidClearTags();
+        PosModule.SpRClearList();
         return ;
 
 }

@@ -93,7 +93,7 @@ namespace ZenbeNia.DeviceTest2
             if (e.KeyValue == 131)
             {
                 //开始扫描
-                strCodes = Scanner.StartScan(ScanType.StateDef);
+                strCodes = Scanner.StartScan(ScanType.None);
 
                 //将扫描数据转码显示
                 byte[] buffer;
@@ -229,18 +229,18 @@ namespace ZenbeNia.DeviceTest2
             // Matched by item text, and an unmatched entry keeps the previous feedback type.
             // SelectedItem must not be null here; at load it is set to index 0 first.
             if (cbbHint.SelectedItem.ToString() == "声音")
-                Scanner._scansoundtype = ScanSoundType.ScanBeepOn;
+                Scanner._scansoundtype = ScanSoundType.Sound;
             else if (cbbHint.SelectedItem.ToString() == "声音加震动")
             {
-                Scanner._scansoundtype = ScanSoundType.ScanBeepVibrate;
+                Scanner._scansoundtype = ScanSoundType.SoundAndMotor;
             }
             else if (cbbHint.SelectedItem.ToString() == "震动")
             {
-                Scanner._scansoundtype = ScanSoundType.ScanVibrateOn;
+                Scanner._scansoundtype = ScanSoundType.Motor;
             }
             else if (cbbHint.SelectedItem.ToString() == "无提示")
             {
-                Scanner._scansoundtype = ScanSoundType.ScanNone;
+                Scanner._scansoundtype = ScanSoundType.Closed;
             }
         }
         #endregion

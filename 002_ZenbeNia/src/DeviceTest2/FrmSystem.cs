@@ -93,7 +93,7 @@ namespace ZenbeNia.DeviceTest2
 
         private void btnChackNK_Click(object sender, EventArgs e)
         {
-            if (Sys.IsSolviraNK())
+            if (Sys.IsSupoinNK())
             {
                 this.lblNK.Text = "合法内核";
             }
@@ -203,15 +203,15 @@ namespace ZenbeNia.DeviceTest2
             // ink, then sound. Reordering the items means changing these branches too.
             if (this.ddlControlPanelProperties.SelectedIndex == 0)
             {
-                Sys.ShowControlPanel(ControlPanelProperties.DialPrefixProperty);
+                Sys.ShowControlPanel(ControlPanelProperties.NetConfig);
             }
             else if (this.ddlControlPanelProperties.SelectedIndex == 1)
             {
-                Sys.ShowControlPanel(ControlPanelProperties.InkSettingsProperty);
+                Sys.ShowControlPanel(ControlPanelProperties.PenConfig);
             }
             else if (this.ddlControlPanelProperties.SelectedIndex == 2)
             {
-                Sys.ShowControlPanel(ControlPanelProperties.SoundProperty);
+                Sys.ShowControlPanel(ControlPanelProperties.SoundConfig);
             }
         }
 

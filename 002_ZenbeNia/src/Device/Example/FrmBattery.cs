@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using ZenbeNia.Device.Battery;
 using ZenbeNia.Device.Core;
 using ZenbeNia.Device.Example.Properties;
+using PowerStatus = ZenbeNia.Device.Battery.PowerStatus;
 
 namespace ZenbeNia.Device.Example
 {
@@ -77,10 +78,10 @@ namespace ZenbeNia.Device.Example
                 ChangeBatinfo(BatUtility.BatteryValue, BatUtility.Powerstatus);
 
                 //处于充电状态
-                if (BatUtility.Powerstatus == PowerStatus.ChargingStatus)
+                if (BatUtility.Powerstatus == PowerStatus.AC)
                 {
                     //当非充电满电量时开启
-                    if (BatUtility.BatteryValue != BatvalueEnum.BATFul)
+                    if (BatUtility.BatteryValue != BatvalueEnum.xHigh)
                     {
                         // Animation runs only while charging below full. lblPowerStatus is filled
                         // only by a tick or the refresh button, so it stays empty until the first
@@ -146,9 +147,9 @@ namespace ZenbeNia.Device.Example
                 Application.DoEvents();
 
                 //电池状态更新
-                if (BatUtility.Powerstatus == PowerStatus.ChargingStatus)
+                if (BatUtility.Powerstatus == PowerStatus.AC)
                     lblPowerStatus.Text = "电源充电状态";
-                else if (BatUtility.Powerstatus == PowerStatus.BatteryLife)
+                else if (BatUtility.Powerstatus == PowerStatus.Battery)
                     lblPowerStatus.Text = "电池供电状态";
                 else
                     lblPowerStatus.Text = "未获取到状态";
@@ -220,7 +221,7 @@ namespace ZenbeNia.Device.Example
         private void ChangeBatinfo(BatvalueEnum batteriesValue, PowerStatus status)
         {
             //充电状态
-            if (status == PowerStatus.ChargingStatus)
+            if (status == PowerStatus.AC)
             {
                 // While charging the image is left to the timer, so it does not change until the
                 // next tick.
@@ -236,19 +237,19 @@ namespace ZenbeNia.Device.Example
                 //将显示的图片设置为对应状态的图片
                 switch (batteriesValue)
                 {
-                    // Battery100 and BATFul share the full image. Any other level leaves the
+                    // xHigh and High share the full image. Any other level leaves the
                     // current image in place.
-                    case BatvalueEnum.Battery100:
-                    case BatvalueEnum.BATFul:
+                    case BatvalueEnum.xHigh:
+                    case BatvalueEnum.High:
                         picBattery.Image = Resources.Batteries4;
                         break;
-                    case BatvalueEnum.Battery75:
+                    case BatvalueEnum.Normal:
                         picBattery.Image = Resources.Batteries3;
                         break;
-                    case BatvalueEnum.Battery50:
+                    case BatvalueEnum.Low:
                         picBattery.Image = Resources.Batteries2;
                         break;
-                    case BatvalueEnum.Battery25:
+                    case BatvalueEnum.xLow:
                         picBattery.Image = Resources.Batteries1;
                         break;
                 }
