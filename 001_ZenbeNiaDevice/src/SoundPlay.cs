@@ -50,10 +50,12 @@ namespace ZenbeNia.Device
             // needs an embedded file of that exact name, for example
             // "ZenbeNia.Device.Resources.<name>.wav".
             string rName = string.Format("ZenbeNia.Device.Resources.{0}.wav", stype.ToString().ToLower());
-            System.IO.MemoryStream Buffer = (System.IO.MemoryStream)Assembly.GetExecutingAssembly().GetManifestResourceStream(rName);
+            System.IO.Stream Buffer = Assembly.GetExecutingAssembly().GetManifestResourceStream(rName);
+            byte[] wav = new byte[Buffer.Length];
+            Buffer.Read(wav, 0, wav.Length);
             // SND_MEMORY makes the call read the WAV bytes from the array instead of a path, and
             // SND_ASYNC returns before playback ends.
-            PlaySound(Buffer.ToArray(), IntPtr.Zero, (int)Flags.SND_ASYNC | (int)Flags.SND_MEMORY);
+            PlaySound(wav, IntPtr.Zero, (int)Flags.SND_ASYNC | (int)Flags.SND_MEMORY);
         }
 
         /// <summary>

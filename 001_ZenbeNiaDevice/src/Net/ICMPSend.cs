@@ -202,6 +202,7 @@ namespace ZenbeNia.Device.Net
     /// <summary>
     /// Ping回复包结构
     /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
     public class IcmpEchoReply
     {
         /// <summary>

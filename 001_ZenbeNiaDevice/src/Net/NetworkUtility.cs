@@ -226,7 +226,7 @@ namespace ZenbeNia.Device.Net
         public static SemaphoreType GetSemaphore(int signal)
         {
             // 99 and anything above 32 mean no usable reading; 0 or below also gives NoConnect.
-            // For example, 18 gives Normal, 10 gives Low and 25 gives xHigh.
+            // For example, 18 gives Normal, 10 gives Low and 25 gives High.
             if (signal == 99) { return SemaphoreType.NoConnect; };
             if (signal > 32) return SemaphoreType.NoConnect;
             if (signal >= 28)
@@ -235,7 +235,7 @@ namespace ZenbeNia.Device.Net
             }
             else if (signal >= 20)
             {
-                return SemaphoreType.xHigh;
+                return SemaphoreType.High;
             }
             else if (signal >= 15)
             {

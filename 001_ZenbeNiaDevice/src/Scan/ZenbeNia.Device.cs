@@ -912,7 +912,7 @@ namespace ZenbeNia.Device.Print
 		[System.Obsolete("已经过时，不建议使用")]
 		public static void PrintData(string data)
 		{
-			byte[] array = System.Text.Encoding.Default.GetBytes(data);
+			byte[] array = System.Text.Encoding.Default.GetBytes(data + "\0");
 			PosModule.SpPrinter(array);
 		}
 
@@ -926,7 +926,7 @@ namespace ZenbeNia.Device.Print
 			Printer.StartPrint();
 			// Encoding.Default is the system ANSI code page, so the printed bytes depend on the
 			// device locale.
-			byte[] array = System.Text.Encoding.Default.GetBytes(data);
+			byte[] array = System.Text.Encoding.Default.GetBytes(data + "\0");
 			PosModule.SpPrinter(array);
 			Printer.StopPrint();
 		}

@@ -198,40 +198,35 @@ namespace ZenbeNia.DeviceTest2
 		}
 
 		/// <summary>
-		/// Reuses the reading from the last dial and shows a fixed value for each band, so a stored
-		/// 25 shows as 23 and 16 shows as 18.
+		/// Reads the base station's signal and shows it with its band, so 16 shows as 16 and 中等.
 		/// </summary>
 		private void NetState()
 		{
 			GetLblName(2);
 			int num = NetworkUtility.Semaphore;
-			if (gprsSignal == 99)
+			lblSignal.Text = num.ToString();
+			if (num == 99)
 			{
-				lblSignal.Text = "99";
 				lblReal.Text = "搜索不到网络";
 				lblNetStatus.Text = "未连接";
 			}
-			else if (gprsSignal >= 20)
+			else if (num >= 20)
 			{
-				lblSignal.Text = "23";
 				lblReal.Text = "好";
 				lblNetStatus.Text = "已连接";
 			}
-			else if (gprsSignal >= 15)
+			else if (num >= 15)
 			{
-				lblSignal.Text = "18";
 				lblReal.Text = "中等";
 				lblNetStatus.Text = "已连接";
 			}
-			else if (gprsSignal >= 8)
+			else if (num >= 8)
 			{
-				lblSignal.Text = "11";
 				lblReal.Text = "低";
 				lblNetStatus.Text = "已连接";
 			}
 			else
 			{
-				lblSignal.Text = "0";
 				lblReal.Text = "无信号或信号很差";
 				lblNetStatus.Text = "未连接";
 			}

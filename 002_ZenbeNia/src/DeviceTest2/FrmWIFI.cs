@@ -285,8 +285,7 @@ namespace ZenbeNia.DeviceTest2
         /// <returns></returns>
         private string GetRealSemph()
         {
-            int CurrentSemph = WifiUtility.CurrentSemph;
-            CurrentSemph = WifiUtility.CurrentSemph;
+            int CurrentSemph = WifiUtility.RealSemph;
             // 0 is taken as no reading. Other values are banded as whole numbers: -92 is no
             // signal, -80 poor, -72 fair, -65 good and -55 very good.
             if (CurrentSemph == 0)

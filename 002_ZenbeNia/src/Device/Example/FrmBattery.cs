@@ -427,6 +427,7 @@ namespace ZenbeNia.Device.Example
             this.Text = "电源管理";
             this.Load += new System.EventHandler(this.FrmBattery_Load);
             this.Closing += new System.ComponentModel.CancelEventHandler(this.FrmBattery_Closing);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.FrmPower_Closing);
             this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.FrmBattery_KeyDown);
             this.ResumeLayout(false);
         }
