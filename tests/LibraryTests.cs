@@ -136,6 +136,13 @@ namespace ZenbeNia.Tests
             Assert.Equal(new[] { SemaphoreType.NoConnect, SemaphoreType.NoConnect, SemaphoreType.xHigh, SemaphoreType.High, SemaphoreType.High, SemaphoreType.Normal, SemaphoreType.Low, SemaphoreType.xLow, SemaphoreType.NoConnect },
                 new[] { 99, 33, 28, 25, 20, 16, 10, 3, 0 }.Select(NetworkUtility.GetSemaphore).ToArray());
 
+            NetworkUtility.DisConnectNet();
+            List<string> events = new List<string>(), messages = new List<string>();
+            NetworkUtility.Instance().OnConnecting += (m, s) => events.Add("OnConnecting " + m + " " + s);
+            NetworkUtility.Instance().OnConnected += (m, s) => events.Add("OnConnected " + m + " " + s);
+            NetworkUtility.Instance().OnDisconnecting += (m, s) => events.Add("OnDisconnecting " + m + " " + s);
+            NetworkUtility.Instance().OnDisonnected += (m, s) => events.Add("OnDisonnected " + m + " " + s);
+            NetworkUtility.Instance().ShowMessageEvent += messages.Add;
             Device.Readings(Device.Sample.Replace("signal=16", "signal=3"));
             List<SemaphoreType> bands = new List<SemaphoreType>();
             NetworkSemaphoreHandler handler = b => { lock (bands) bands.Add(b); };
@@ -156,6 +163,8 @@ namespace ZenbeNia.Tests
             Assert.Equal(0, NetworkUtility.CurrentSemaphore);
             Device.Readings(Device.Sample.Replace("dial_result=1", "dial_result=0"));
             Assert.False(NetworkUtility.ConnectNet());
+            Assert.Equal(new[] { "OnConnecting 正在连接网络 0", "OnConnected 网络已连接 3", "OnDisconnecting 正在断开网络 25", "OnDisonnected 网络已断开 0", "OnConnecting 正在连接网络 0" }, events);
+            Assert.Equal(new[] { "正在连接网络", "网络已连接", "正在断开网络", "网络已断开", "正在连接网络" }, messages);
             Device.Readings(Device.Sample + "connection=2\n");
             Assert.True(NetworkUtility.ReConnectNet());
             Assert.Equal("", Device.Log);

@@ -115,11 +115,15 @@ namespace ZenbeNia.Tests
                 Device.Key(form, Keys.F20);
                 Assert.Equal(feedback[hint], Device.Log);
             }
+            Device.Get<ComboBox>(form, "cbbScanCode").SelectedItem = "UTF-8";
+            Device.Readings(Device.Sample.Replace("barcode=6901234567892", "barcode=条码-A1"));
+            Device.Key(form, Keys.F20);
+            Assert.EndsWith("\r\n条码-A1\r\n", Device.Text(form, "txtBarcode"));
             Device.Get<ComboBox>(form, "cbbScanType").SelectedIndex = 1;
             Device.Get<ComboBox>(form, "cbbScanType").SelectedIndex = 2;
             Device.Get<ComboBox>(form, "cbbScanType").SelectedIndex = 0;
             Assert.Equal("SpSetTrigger 2\nSpSetTrigger 3\nSpSetTrigger 0\n", Device.Log);
-            Assert.Equal("已扫描5条", Device.Text(form, "lblCount"));
+            Assert.Equal("已扫描6条", Device.Text(form, "lblCount"));
 
             Device.Click(form, "btnClean");
             Assert.Equal("已扫描0条", Device.Text(form, "lblCount"));

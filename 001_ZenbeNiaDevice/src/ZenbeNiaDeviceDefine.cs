@@ -111,12 +111,12 @@ namespace ZenbeNia.Device
     /// <summary>
     /// 显示模式(ChangeDisplaySettingsEx)
     /// </summary>
-    [StructLayout(LayoutKind.Sequential)]
+    [StructLayout(LayoutKind.Explicit, Size = 192)]
     public struct DEVMODE
     {
-        public short dmSize;
-        public int dmFields;
-        public int dmDisplayOrientation;
+        [FieldOffset(68)] public short dmSize;
+        [FieldOffset(72)] public int dmFields;
+        [FieldOffset(188)] public int dmDisplayOrientation;
     };
     #endregion
 

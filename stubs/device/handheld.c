@@ -243,9 +243,11 @@ int ClearFirstAPInfo(void)
 
 /* ---- coredll ---- */
 
-typedef struct {
+typedef struct { /* Windows CE's DEVMODEW: 192 bytes, only the members used here */
+    char pad0[68];
     short dmSize;
     int dmFields;
+    char pad1[112];
     int dmDisplayOrientation;
 } DEVMODE;
 
@@ -269,6 +271,8 @@ void *LocalFree(void *mem) { free(mem); return NULL; }
 int ChangeDisplaySettingsEx(const char *device, DEVMODE *dm, void *hwnd, int flags, void *lparam)
 {
     (void)device; (void)hwnd; (void)lparam;
+    if (dm->dmSize != sizeof(DEVMODE))
+        return -5; /* DISP_CHANGE_BADPARAM */
     if (orientation < 0)
         orientation = reading_int("orientation");
     if (flags == 2) {

@@ -374,6 +374,7 @@ namespace ZenbeNia.Device.Net
                 return true;
             }
 
+            RaiseNetEvent("正在连接网络", n => n._connecting);
             try
             {
                 // The first call starts the 30-second timer, or restarts it with an immediate tick
@@ -402,6 +403,8 @@ namespace ZenbeNia.Device.Net
             }
 
             // Only result code 1 counts as success; codes 2 to 4 return false.
+            if (lnResult == 1)
+                RaiseNetEvent("网络已连接", n => n._connected);
             return lnResult == 1;
 
         }
@@ -417,6 +420,7 @@ namespace ZenbeNia.Device.Net
                 return true;
             }
 
+            RaiseNetEvent("正在连接网络", n => n._connecting);
             try
             {
                 StartListening();
@@ -436,6 +440,8 @@ namespace ZenbeNia.Device.Net
                 isConnect = false;
                 return false;
             }
+            if (lnResult == 1)
+                RaiseNetEvent("网络已连接", n => n._connected);
             return lnResult == 1;
         }
 
@@ -448,6 +454,7 @@ namespace ZenbeNia.Device.Net
             {
                 return;
             }
+            RaiseNetEvent("正在断开网络", n => n._disconnecting);
             if (_listen)
             {
                 StopListening();
@@ -456,6 +463,23 @@ namespace ZenbeNia.Device.Net
             isConnect = false;
             // Clearing the cached signal makes CurrentSemaphore read 0 after hang-up.
             cursemap = 0;
+            RaiseNetEvent("网络已断开", n => n._disconnected);
+        }
+
+        /// <summary>
+        /// 在Instance()的实例上触发连接事件，并显示同一消息
+        /// </summary>
+        private static void RaiseNetEvent(string message, Func<NetworkUtility, NetworkMessageHandler> handler)
+        {
+            if (_instance == null)
+            {
+                return;
+            }
+            if (handler(_instance) != null)
+            {
+                handler(_instance)(message, cursemap);
+            }
+            _instance.ShowMessage(message);
         }
 
         public static bool ReConnectNet() {

@@ -92,40 +92,35 @@ namespace ZenbeNia.DeviceTest2
             // closes the form.
             if (e.KeyValue == 131)
             {
-                //开始扫描
-                strCodes = Scanner.StartScan(ScanType.None);
-
                 //将扫描数据转码显示
-                byte[] buffer;
-                // Index 0 ("NULL") leaves the scanner text exactly as returned.
+                Encoding coder = Encoding.ASCII;
+                // Index 0 ("NULL") decodes as ASCII, like the "ASCII" choice.
                 if (cbbScanCode.SelectedIndex != 0)
                 {
                     // Choices are matched by item text, so these strings must stay identical to
                     // the entries added in InitializeComponent.
                     if ("ASCII" == cbbScanCode.SelectedItem.ToString())
                     {
-                        // A round trip through ASCII turns any character above 127 into '?'.
-                        buffer = Encoding.ASCII.GetBytes(strCodes);
-                        strCodes = Encoding.ASCII.GetString(buffer, 0, buffer.Length);
+                        // ASCII decoding turns any byte above 127 into '?'.
+                        coder = Encoding.ASCII;
                     }
                     if ("UTF-7" == cbbScanCode.SelectedItem.ToString())
                     {
-                        buffer = Encoding.UTF7.GetBytes(strCodes);
-                        strCodes = Encoding.UTF7.GetString(buffer, 0, buffer.Length);
+                        coder = Encoding.UTF7;
                     }
 
                     if ("UTF-8" == cbbScanCode.SelectedItem.ToString())
                     {
-                        buffer = Encoding.UTF8.GetBytes(strCodes);
-                        strCodes = Encoding.UTF8.GetString(buffer, 0, buffer.Length);
+                        coder = Encoding.UTF8;
                     }
 
                     if ("GB2312" == cbbScanCode.SelectedItem.ToString())
                     {
-                        buffer = Encoding.Unicode.GetBytes(strCodes);
-                        strCodes = Encoding.Unicode.GetString(buffer, 0, buffer.Length);
+                        coder = Encoding.GetEncoding("GB2312");
                     }
                 }
+                //开始扫描
+                strCodes = Scanner.StartScanDim2(ScanType.None, coder);
                 // Blank or whitespace-only results are neither listed nor counted, but the
                 // symbology below is still refreshed.
                 if (strCodes.Trim().Length > 0)
