@@ -469,15 +469,16 @@ namespace ZenbeNia.Device.Net
         /// <summary>
         /// 在Instance()的实例上触发连接事件，并显示同一消息
         /// </summary>
-        private static void RaiseNetEvent(string message, Func<NetworkUtility, NetworkMessageHandler> handler)
+        private static void RaiseNetEvent(string message, Func<NetworkUtility, NetworkMessageHandler> pickEvent)
         {
             if (_instance == null)
             {
                 return;
             }
-            if (handler(_instance) != null)
+            NetworkMessageHandler handler = pickEvent(_instance);
+            if (handler != null)
             {
-                handler(_instance)(message, cursemap);
+                handler(message, cursemap);
             }
             _instance.ShowMessage(message);
         }
