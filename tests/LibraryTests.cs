@@ -33,6 +33,9 @@ namespace ZenbeNia.Tests
             battery.BatteryChanged += (v, s) => { lock (seen) seen.Add(v + " " + s); };
             battery.BatteryCompleted += (v, s) => { lock (seen) seen.Add("completed"); };
             battery.LowBattery += (v, s) => { lock (seen) seen.Add("low"); };
+            // Later subscribers don't keep the earlier ones from hearing the events.
+            battery.BatteryCompleted += (v, s) => { };
+            battery.LowBattery += (v, s) => { };
             string[] expected = { "xHigh Battery", "High Battery", "Normal Battery", "Low Battery", "xLow Battery", "low", "Normal AC", "completed" };
             string[] readings = { "4200\npower=0", "4000\npower=0", "3800\npower=0", "3700\npower=0", "3600\npower=0", "3800\npower=1", "4200\npower=1" };
             foreach (string reading in readings)
@@ -147,6 +150,7 @@ namespace ZenbeNia.Tests
             List<SemaphoreType> bands = new List<SemaphoreType>();
             NetworkSemaphoreHandler handler = b => { lock (bands) bands.Add(b); };
             NetworkUtility.Instance().OnSemaphoreChanged += handler;
+            NetworkUtility.Instance().OnSemaphoreChanged += b => { };
             int signal = 0;
             Assert.True(NetworkUtility.ConnectGprsNet(ref signal));
             Assert.Equal(3, signal);
@@ -154,7 +158,6 @@ namespace ZenbeNia.Tests
             Device.Readings(Device.Sample.Replace("signal=16", "signal=25"));
             NetworkUtility.ChangeListeningTime(30000);
             Wait(() => bands.Contains(SemaphoreType.High));
-            NetworkUtility.Instance().OnSemaphoreChanged -= handler;
             Assert.Contains(SemaphoreType.High, bands);
             Assert.Equal(25, NetworkUtility.CurrentSemaphore);
 
@@ -163,6 +166,8 @@ namespace ZenbeNia.Tests
             Assert.Equal(0, NetworkUtility.CurrentSemaphore);
             Device.Readings(Device.Sample.Replace("dial_result=1", "dial_result=0"));
             Assert.False(NetworkUtility.ConnectNet());
+            Assert.False(NetworkUtility.IsConnected);
+            NetworkUtility.Instance().OnSemaphoreChanged -= handler;
             Assert.Equal(new[] { "OnConnecting 正在连接网络 0", "OnConnected 网络已连接 3", "OnDisconnecting 正在断开网络 25", "OnDisonnected 网络已断开 0", "OnConnecting 正在连接网络 0" }, events);
             Assert.Equal(new[] { "正在连接网络", "网络已连接", "正在断开网络", "网络已断开", "正在连接网络" }, messages);
             Device.Readings(Device.Sample + "connection=2\n");
@@ -209,6 +214,7 @@ namespace ZenbeNia.Tests
             List<int> bars = new List<int>();
             WIFISemaphoreHandler handler = b => { lock (bars) bars.Add(b); };
             WifiUtility.Instance().OnWifiSemaphoreChanged += handler;
+            WifiUtility.Instance().OnWifiSemaphoreChanged += b => { };
             WifiUtility.IsListen = true;
             Wait(() => bars.Count > 0);
             WifiUtility.IsListen = false;
@@ -281,13 +287,13 @@ namespace ZenbeNia.Tests
             StringBuilder label = new StringBuilder();
             zebra.PrintStart(label, 10, 20, 400);
             zebra.SetPrintEncoding(label, "J,E:SIMSUN.FNT");
-            zebra.ScaleFont(label, 30, 30);
+            zebra.ScaleFont(label, 20, 30);
             zebra.SetPrintMode(label, "N");
             zebra.AttachPrintText(label, "J", 30, 40, "货号 A1");
             zebra.PrintLine(label, 10, 80, 300, 0, 3);
             zebra.PrintEnd(label);
             zebra.PrintData(label.ToString());
-            Assert.Equal("BluetoothPrinterConnection.Write 00:11:22:33:44:55 ^XA^LL400^LH10,20^CWJ,E:SIMSUN.FNT^CF30,30^FWN^AJ^FO30,40^FD货号 A1^FS^FO10,80^GB300,0,3^FS^XZ\n", Device.Log);
+            Assert.Equal("BluetoothPrinterConnection.Write 00:11:22:33:44:55 ^XA^LL400^LH10,20^CWJ,E:SIMSUN.FNT^CF,30,20^FWN^AJ^FO30,40^FD货号 A1^FS^FO10,80^GB300,0,3^FS^XZ\n", Device.Log);
         }
 
         [Fact]

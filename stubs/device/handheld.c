@@ -127,7 +127,7 @@ int SpGetCurrentIM(int *code)
     if (input_method < 0)
         input_method = reading_int("input_method");
     *code = input_method;
-    return input_method;
+    return 1;
 }
 
 int SpSetCurrentIM(int code)

@@ -255,12 +255,9 @@ namespace ZenbeNia.Device.Battery
                 {
                     if (batvalue == BatvalueEnum.xHigh)
                     {
-                        // Only the last handler added to BatteryCompleted is invoked; earlier
-                        // subscribers are not called.
                         if (this.batcompleted != null)
                         {
-                            Delegate[] del = batcompleted.GetInvocationList();
-                            ((BatteryValueHandler)del[del.Length - 1]).Invoke(batvalue, psta);
+                            batcompleted.Invoke(batvalue, psta);
                         }
                     }
                     else
@@ -289,10 +286,7 @@ namespace ZenbeNia.Device.Battery
                                 case BatvalueEnum.xLow:
                                     if (!warning && lowbattery != null)
                                     {
-                                        // As with BatteryCompleted, only the last LowBattery
-                                        // subscriber is invoked.
-                                        Delegate[] del = lowbattery.GetInvocationList();
-                                        ((BatteryValueHandler)del[del.Length - 1]).Invoke(batvalue, psta);
+                                        lowbattery.Invoke(batvalue, psta);
                                     }
                                     break;
                                 default: break;

@@ -169,11 +169,10 @@ namespace ZenbeNia.Device.Core
                 PosModule.SpReadSIMCARDIMSI(bImsibuf);
                 return Encoding.ASCII.GetString(bImsibuf, 0, 50).TrimEnd('\0');
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                // On failure the exception message is returned in place of the IMSI, so callers
-                // cannot tell an error text from a real value.
-                return ex.Message;
+                // On failure an empty string is returned, as for a missing card.
+                return "";
             }
         }
 
@@ -381,9 +380,9 @@ namespace ZenbeNia.Device.Core
         /// </summary>
         public static int GetCurrentIM(int dwCurrentIM)
         {
-            // dwCurrentIM is passed by value here, so the code the native call writes is lost;
-            // only the return value reaches the caller.
-            return PosModule.SpGetCurrentIM(ref dwCurrentIM);
+            // The native call writes the current code into dwCurrentIM, which is returned.
+            PosModule.SpGetCurrentIM(ref dwCurrentIM);
+            return dwCurrentIM;
         }
 
         /// <summary>

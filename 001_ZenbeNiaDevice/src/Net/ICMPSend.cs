@@ -1,6 +1,8 @@
 using System;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Net;
+using System.Net.Sockets;
 
 
 namespace ZenbeNia.Device.Net
@@ -100,7 +102,7 @@ namespace ZenbeNia.Device.Net
             try
             {
                 // A literal address is tried first; only if parsing throws is the string looked up
-                // as a host name, and the first address returned is used.
+                // as a host name, and the first IPv4 address returned is used.
                 add = IPAddress.Parse(uri);
             }
             catch
@@ -108,7 +110,7 @@ namespace ZenbeNia.Device.Net
                 try
                 {
                     IPHostEntry hostEntry = Dns.GetHostEntry(uri);
-                    add = hostEntry.AddressList[0];
+                    add = hostEntry.AddressList.First(a => a.AddressFamily == AddressFamily.InterNetwork);
                 }
                 catch (Exception e)
                 {

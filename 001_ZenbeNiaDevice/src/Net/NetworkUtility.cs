@@ -180,7 +180,9 @@ namespace ZenbeNia.Device.Net
         /// </summary>
         public static void ChangeListeningTime(int interval)
         {
-            timer.Change(0, interval);
+            // Before the first connect there is no timer to change.
+            if (timer != null)
+                timer.Change(0, interval);
         }
 
         /// <summary>
@@ -209,11 +211,9 @@ namespace ZenbeNia.Device.Net
                 
                 if (_semaphorechanged != null)
                 {
-                    // Only the most recently added handler is called, once per level change, and
-                    // it runs on a thread-pool thread, so Windows Forms handlers must marshal to
-                    // the UI thread themselves.
-                    Delegate[] delegates = _semaphorechanged.GetInvocationList();
-                    ((NetworkSemaphoreHandler)delegates[delegates.Length - 1])(newSemaph);
+                    // Every handler is called, once per level change, on a thread-pool thread, so
+                    // Windows Forms handlers must marshal to the UI thread themselves.
+                    _semaphorechanged(newSemaph);
                 }
             }
         }
@@ -384,14 +384,13 @@ namespace ZenbeNia.Device.Net
                 // value from connect time.
                 lnResult = PosModule.SpGPRSConnect(ref cursemap);
                 pSignal = cursemap;
+                // IsConnected follows the dial's result.
+                isConnect = lnResult == 1;
                 
                 if (_listen)
                 {
                     if (_semaphorechanged != null)
                     {
-                        // IsConnected becomes true here only when listening is on and at least one
-                        // change handler is subscribed.
-                        isConnect = true;
                         StartListening();
                     }
                 }
@@ -425,12 +424,12 @@ namespace ZenbeNia.Device.Net
             {
                 StartListening();
                 lnResult = PosModule.SpGPRSConnect(ref cursemap);
+                isConnect = lnResult == 1;
 
                 if (_listen)
                 {
                     if (_semaphorechanged != null)
                     {
-                        isConnect = true;
                         StartListening();
                     }
                 }

@@ -133,39 +133,41 @@ namespace ZenbeNia.Device.Net
         #region WIFI信号状态改变时触发
         public static void WifisemaphoreChanged(object obj)
         {
-            // Reset first so that a reading of 0 matches no branch and leaves 0 bars.
-            _semp = 0;
+            // Banded in a local and stored once, so a reader never sees a 0 in between; a reading
+            // of 0 matches no branch and leaves 0 bars.
+            int semp = 0;
             realsemph = PosModule.GetFirstWirelessRssi();
             // Bars come from the RSSI magnitude, so the sign does not matter. For example, -72
             // gives 72, which falls in 71 to 75, so 3 bars.
             if (Math.Abs(realsemph) >= 90)
             {
-                _semp = 0;
+                semp = 0;
 
             }
             else if (Math.Abs(realsemph) >= 80 && Math.Abs(realsemph) < 90)
             {
-                _semp = 1;
+                semp = 1;
             }
             else if (Math.Abs(realsemph) > 75 && Math.Abs(realsemph) < 80)
             {
-                _semp = 2;
+                semp = 2;
             }
             else if (Math.Abs(realsemph) > 70 && Math.Abs(realsemph) <= 75)
             {
-                _semp = 3;
+                semp = 3;
             }
             else if (Math.Abs(realsemph) > 60 && Math.Abs(realsemph) <= 70)
             {
-                _semp = 4;
+                semp = 4;
             }
             else if (Math.Abs(realsemph) > 0 && Math.Abs(realsemph) <= 60)
             {
-                _semp = 5;
+                semp = 5;
             }
+            _semp = semp;
             if (_wifisemaphorechanged != null)
             {
-                ((WIFISemaphoreHandler)_wifisemaphorechanged.GetInvocationList()[_wifisemaphorechanged.GetInvocationList().Length - 1])(_semp);
+                _wifisemaphorechanged(semp);
             }
         }
 
@@ -191,10 +193,10 @@ namespace ZenbeNia.Device.Net
                 }
                 return "";
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                // On failure the exception message is returned in place of a name.
-                return ex.Message;
+                // On failure an empty string is returned, as when no card is found.
+                return "";
             }
         }
         #endregion

@@ -71,11 +71,17 @@ namespace ZenbeNia.Device.Print
             // OpenZebraPort; each call opens and closes its own connection.
             var conn = new BluetoothPrinterConnection(_printmacAddress);
             conn.Open();
-            conn.Write(sendData);
-            // The pause gives the printer time to receive the data before the connection is
-            // closed.
-            System.Threading.Thread.Sleep(500);
-            conn.Close();
+            try
+            {
+                conn.Write(sendData);
+                // The pause gives the printer time to receive the data before the connection is
+                // closed.
+                System.Threading.Thread.Sleep(500);
+            }
+            finally
+            {
+                conn.Close();
+            }
 
         }
 
@@ -134,7 +140,9 @@ namespace ZenbeNia.Device.Print
         public void ScaleFont(StringBuilder data, int h, int v)
         {
             
-                data.Append(string.Format("^CF{0},{1}", h, v));
+                // ^CF takes font, height and width; the font is left as it is, the vertical size
+                // is the height and the horizontal size the width.
+                data.Append(string.Format("^CF,{1},{0}", h, v));
                 return ;
 
         }

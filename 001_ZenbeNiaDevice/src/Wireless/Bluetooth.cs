@@ -50,10 +50,10 @@ namespace ZenbeNia.Device.Wireless
             {
                 if (c != null)
                 {
-                    // Control.Invoke runs the handler on the control's UI thread and blocks until
-                    // it finishes; without a control, handlers run on the serial port's event
-                    // thread.
-                    c.Invoke(dataReceived, false, e.EventType.ToString());
+                    // Control.BeginInvoke queues the handler on the control's UI thread without
+                    // waiting, so a Close on that thread cannot deadlock with this event thread;
+                    // without a control, handlers run on the serial port's event thread.
+                    c.BeginInvoke(dataReceived, false, e.EventType.ToString());
                 }
                 else
                 {
@@ -66,6 +66,12 @@ namespace ZenbeNia.Device.Wireless
         {
 
             SerialPort sp = (SerialPort)sender;
+            // An event queued after an earlier one has already read its bytes finds none waiting;
+            // Read would then block and throw a timeout on this thread.
+            if (sp.BytesToRead == 0)
+            {
+                return;
+            }
 
             String indata = "";
             int bufferSize = 1024 * 1;
@@ -93,7 +99,7 @@ namespace ZenbeNia.Device.Wireless
             {
                 if (c != null)
                 {
-                    c.Invoke(dataReceived, true, indata);
+                    c.BeginInvoke(dataReceived, true, indata);
                 }
                 else
                 {
