@@ -163,6 +163,11 @@ namespace ZenbeNia.Tests
             Device.Readings(Device.Sample.Replace("wifi_rssi=-72", "wifi_rssi=-80"));
             Device.Click(form, "btnCurrentSemaphore");
             Assert.Equal("信号差", Device.Text(form, "lblCurrentSemaphore"));
+            NetworkUtility.Instance().ListeningIpName = "127.0.0.1";
+            foreach (string button in new[] { "btnGetFirstWirelessRssi", "btnFirstWirelessCard", "btnCanPing", "btnIsConnected" })
+                Device.Click(form, button);
+            Assert.Equal(new[] { "信号差", "WLAN1", "true", "已连接" },
+                new[] { "lblFirstWirelessRssi", "lblFirstWirelessCard", "lblCanPing", "lblIsConnected" }.Select(n => Device.Text(form, n)));
             Assert.Equal("清除成功！", Device.Modal(() => Device.Click(form, "btnClearFirstlist")));
             Device.Readings(Device.Sample.Replace("wifi_clear=1", "wifi_clear=0"));
             Assert.Equal("清除失败！", Device.Modal(() => Device.Click(form, "btnClearFirstlist")));

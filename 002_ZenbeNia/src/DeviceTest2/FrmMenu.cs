@@ -144,9 +144,11 @@ namespace ZenbeNia.DeviceTest2
         private void pbSys_Click(object sender, EventArgs e)
         {
             // ShowDialog blocks until the screen closes. Only one test screen is open at a time,
-            // and the menu cannot be used meanwhile.
+            // and the menu cannot be used meanwhile. A closed modal screen is only hidden, so it
+            // is disposed here.
             Form form = new FrmSystem();
             form.ShowDialog();
+            form.Dispose();
         }
 
         /// <summary>
@@ -158,6 +160,7 @@ namespace ZenbeNia.DeviceTest2
         {
             Form form = new FrmScan();
             form.ShowDialog();
+            form.Dispose();
         }
 
         private void FrmMenu_KeyDown(object sender, KeyEventArgs e)
@@ -181,6 +184,7 @@ namespace ZenbeNia.DeviceTest2
             // pair stays within this modal call.
             Form form = new FrmWIFI();
             form.ShowDialog();
+            form.Dispose();
         }
 
         /// <summary>
@@ -192,6 +196,7 @@ namespace ZenbeNia.DeviceTest2
         {
             Form form = new FrmGprs();
             form.ShowDialog();
+            form.Dispose();
         }
 
         /// <summary>
@@ -203,6 +208,7 @@ namespace ZenbeNia.DeviceTest2
         {
             Form form = new FrmPrint();
             form.ShowDialog();
+            form.Dispose();
         }
 
         /// <summary>
@@ -214,6 +220,7 @@ namespace ZenbeNia.DeviceTest2
         {
             Form form = new FrmBattery();
             form.ShowDialog();
+            form.Dispose();
         }
     }
 }

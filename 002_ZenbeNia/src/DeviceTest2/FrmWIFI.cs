@@ -22,6 +22,10 @@ namespace ZenbeNia.DeviceTest2
         private Label lblCurrentSemaphore;
         private Label lblCanPing;
         private Button btnCurrentSemaphore;
+        private Button btnGetFirstWirelessRssi;
+        private Button btnFirstWirelessCard;
+        private Button btnCanPing;
+        private Button btnIsConnected;
 
         protected override void Dispose(bool disposing)
         {
@@ -47,6 +51,10 @@ namespace ZenbeNia.DeviceTest2
             lblCurrentSemaphore = new System.Windows.Forms.Label();
             lblCanPing = new System.Windows.Forms.Label();
             btnCurrentSemaphore = new System.Windows.Forms.Button();
+            btnGetFirstWirelessRssi = new System.Windows.Forms.Button();
+            btnFirstWirelessCard = new System.Windows.Forms.Button();
+            btnCanPing = new System.Windows.Forms.Button();
+            btnIsConnected = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
             // lblFirstWirelessRssi
@@ -112,6 +120,42 @@ namespace ZenbeNia.DeviceTest2
             btnCurrentSemaphore.Text = "当前信号";
             btnCurrentSemaphore.Click += new System.EventHandler(this.btnCurrentSemaphore_Click);
             // 
+            // btnGetFirstWirelessRssi
+            // 
+            btnGetFirstWirelessRssi.Location = new System.Drawing.Point(3, 158);
+            btnGetFirstWirelessRssi.Name = "btnGetFirstWirelessRssi";
+            btnGetFirstWirelessRssi.Size = new System.Drawing.Size(83, 20);
+            btnGetFirstWirelessRssi.TabIndex = 52;
+            btnGetFirstWirelessRssi.Text = "首选信号";
+            btnGetFirstWirelessRssi.Click += new System.EventHandler(this.btnGetFirstWirelessRssi_Click);
+            // 
+            // btnFirstWirelessCard
+            // 
+            btnFirstWirelessCard.Location = new System.Drawing.Point(3, 184);
+            btnFirstWirelessCard.Name = "btnFirstWirelessCard";
+            btnFirstWirelessCard.Size = new System.Drawing.Size(83, 20);
+            btnFirstWirelessCard.TabIndex = 53;
+            btnFirstWirelessCard.Text = "首选网卡";
+            btnFirstWirelessCard.Click += new System.EventHandler(this.btnFirstWirelessCard_Click);
+            // 
+            // btnCanPing
+            // 
+            btnCanPing.Location = new System.Drawing.Point(3, 210);
+            btnCanPing.Name = "btnCanPing";
+            btnCanPing.Size = new System.Drawing.Size(83, 20);
+            btnCanPing.TabIndex = 54;
+            btnCanPing.Text = "能否PING通";
+            btnCanPing.Click += new System.EventHandler(this.btnCanPing_Click);
+            // 
+            // btnIsConnected
+            // 
+            btnIsConnected.Location = new System.Drawing.Point(3, 236);
+            btnIsConnected.Name = "btnIsConnected";
+            btnIsConnected.Size = new System.Drawing.Size(83, 20);
+            btnIsConnected.TabIndex = 55;
+            btnIsConnected.Text = "是否已连接";
+            btnIsConnected.Click += new System.EventHandler(this.btnIsConnected_Click);
+            // 
             // FrmWIFI
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(96F, 96F);
@@ -122,6 +166,10 @@ namespace ZenbeNia.DeviceTest2
             this.Controls.Add(lblCurrentSemaphore);
             this.Controls.Add(lblCanPing);
             this.Controls.Add(btnCurrentSemaphore);
+            this.Controls.Add(btnGetFirstWirelessRssi);
+            this.Controls.Add(btnFirstWirelessCard);
+            this.Controls.Add(btnCanPing);
+            this.Controls.Add(btnIsConnected);
             this.Controls.Add(lblFirstWirelessRssi);
             this.Controls.Add(btnClearFirstlist);
             this.Controls.Add(lblFirstWirelessCard);

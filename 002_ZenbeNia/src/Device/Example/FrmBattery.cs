@@ -224,8 +224,8 @@ namespace ZenbeNia.Device.Example
             if (status == PowerStatus.AC)
             {
                 // While charging the image is left to the timer, so it does not change until the
-                // next tick.
-                if (!timerBattery.Enabled)
+                // next tick. As at load, a full battery does not start the animation.
+                if (!timerBattery.Enabled && BatUtility.BatteryValue != BatvalueEnum.xHigh)
                     timerBattery.Enabled = true;
             }
             else
@@ -284,6 +284,8 @@ namespace ZenbeNia.Device.Example
         /// <param name="e"></param>
         private void FrmPower_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
+            //停止充电动画
+            timerBattery.Enabled = false;
             //释放电池监控
             BatUtility.BatteryChanged -= new BatteryValueHandler(Instance_BatteryChanged);
             // Removal works because new delegates to the same method and target compare equal to
@@ -309,9 +311,12 @@ namespace ZenbeNia.Device.Example
         /// <param name="e"></param>
         private void btnRefresh_Click(object sender, System.EventArgs e)
         {
-            // Reuses the tick, so each press also advances the animation frame by one, even when
-            // not charging.
+            // Reuses the tick for the status label. When not charging, the level image that the
+            // tick replaced with an animation frame is put back.
+            Image image = picBattery.Image;
             timerBattery_Tick(null, null);
+            if (!timerBattery.Enabled)
+                picBattery.Image = image;
         }
 
         /// <summary>
