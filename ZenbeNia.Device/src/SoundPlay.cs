@@ -49,10 +49,10 @@ namespace ZenbeNia.Device
             // The resource name is built from the lowercased enum name, so each SoundType member
             // needs an embedded file of that exact name, for example
             // "ZenbeNia.Device.Resources.<name>.wav".
-            string rName = string.Format("ZenbeNia.Device.Resources.{0}.wav", stype.ToString().ToLower());
-            System.IO.Stream Buffer = Assembly.GetExecutingAssembly().GetManifestResourceStream(rName);
-            byte[] wav = new byte[Buffer.Length];
-            Buffer.Read(wav, 0, wav.Length);
+            string resourceName = string.Format("ZenbeNia.Device.Resources.{0}.wav", stype.ToString().ToLower());
+            System.IO.Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(resourceName);
+            byte[] wav = new byte[stream.Length];
+            stream.Read(wav, 0, wav.Length);
             // SND_MEMORY makes the call read the WAV bytes from the array instead of a path, and
             // SND_ASYNC returns before playback ends.
             PlaySound(wav, IntPtr.Zero, (int)Flags.SND_ASYNC | (int)Flags.SND_MEMORY);

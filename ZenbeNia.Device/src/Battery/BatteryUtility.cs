@@ -82,7 +82,7 @@ namespace ZenbeNia.Device.Battery
             }
         }
 
-        private readonly int _inteval;
+        private readonly int _interval;
         private BatteryValueHandler batchange;
         private BatteryValueHandler batcompleted;
         private BatteryValueHandler lowbattery;
@@ -114,16 +114,16 @@ namespace ZenbeNia.Device.Battery
         /// <summary>
         /// 创建实例
         /// </summary>
-        /// <param name="Inteval"></param>
+        /// <param name="interval"></param>
         /// <returns></returns>
-        public static BatteryUtility CreateInstance(int Inteval)
+        public static BatteryUtility CreateInstance(int interval)
         {
 
             // The interval given only matters on the first call; later calls return the existing
             // instance with its original interval.
             if (_instance == null)
             {
-                _instance = new BatteryUtility(Inteval);
+                _instance = new BatteryUtility(interval);
             }
             return _instance;
         }
@@ -141,10 +141,10 @@ namespace ZenbeNia.Device.Battery
         /// <summary>
         /// 构造函数
         /// </summary>
-        /// <param name="Inteval">检查的频率毫秒数如（2000）</param>
-        public BatteryUtility(int Inteval)
+        /// <param name="interval">检查的频率毫秒数如（2000）</param>
+        public BatteryUtility(int interval)
         {
-            this._inteval = Inteval;
+            this._interval = interval;
             StartWatch();
         }
 
@@ -157,9 +157,9 @@ namespace ZenbeNia.Device.Battery
         {
             if (timer == null)
             {
-                // A due time of 0 makes the first check run at once, then repeat every _inteval
+                // A due time of 0 makes the first check run at once, then repeat every _interval
                 // milliseconds on a thread-pool thread.
-                timer = new Timer(new TimerCallback(this._OnBatteryChanged), null, 0, _inteval);
+                timer = new Timer(new TimerCallback(this._OnBatteryChanged), null, 0, _interval);
             }
         }
 
@@ -268,7 +268,7 @@ namespace ZenbeNia.Device.Battery
                     }
 
                     lastValue = batvalue;
-                    lastPower = (PowerStatus)powerstatus;
+                    lastPower = psta;
                 }
                 else//电池工作状态下
                 {
@@ -294,7 +294,7 @@ namespace ZenbeNia.Device.Battery
 
 
                             lastValue = batvalue;
-                            lastPower = (PowerStatus)powerstatus;
+                            lastPower = psta;
                             return;
                         }
                     }

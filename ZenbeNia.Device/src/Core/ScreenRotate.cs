@@ -65,12 +65,12 @@ namespace ZenbeNia.Device.Core
             Size size = System.Windows.Forms.Screen.PrimaryScreen.Bounds.Size;
             // Width plus height stays the same when the screen rotates, so one sum identifies the
             // model in either orientation: 240+320=560, 320+480=800.
-            int screenArea = size.Width + size.Height;
+            int widthPlusHeight = size.Width + size.Height;
             if (ISDisplayVitcalScreen)
             { 
                 //垂直屏幕
-                if (screenArea == T20SCREENHEIGHT + T20SCREENWIDTH)return T20ScreenSize; 
-                if (screenArea == T28SCREENHEIGHT + T28SCREENWIDTH)return T28ScreenSize;
+                if (widthPlusHeight == T20SCREENHEIGHT + T20SCREENWIDTH)return T20ScreenSize; 
+                if (widthPlusHeight == T28SCREENHEIGHT + T28SCREENWIDTH)return T28ScreenSize;
 
                 // Any unknown resolution falls back to the smaller model's size.
                 return T20ScreenSize; 
@@ -78,8 +78,8 @@ namespace ZenbeNia.Device.Core
             else
             {
                 //水平屏幕
-                if (screenArea == T20SCREENHEIGHT + T20SCREENWIDTH)return T20ScreenSizeR90;
-                if (screenArea == T28SCREENHEIGHT + T28SCREENWIDTH)return T28ScreenSizeR90;
+                if (widthPlusHeight == T20SCREENHEIGHT + T20SCREENWIDTH)return T20ScreenSizeR90;
+                if (widthPlusHeight == T28SCREENHEIGHT + T28SCREENWIDTH)return T28ScreenSizeR90;
 
                 return T20ScreenSizeR90; 
             } 

@@ -122,10 +122,10 @@ namespace ZenbeNia.Device.Core
         public static string FullSerialNumber()
         {
             String str;
-            var driversRegKey = Registry.LocalMachine;
+            var localMachine = Registry.LocalMachine;
             // Opened for writing even though the key is only read.
-            var rkys = driversRegKey.OpenSubKey(@"Drivers\BuiltIn\SalesPIOCtr", true);
-            if (rkys == null)
+            var driversKey = localMachine.OpenSubKey(@"Drivers\BuiltIn\SalesPIOCtr", true);
+            if (driversKey == null)
             {
                 // Returns an empty string when the driver key is absent, but "0" when the key
                 // exists without the value.
@@ -133,15 +133,15 @@ namespace ZenbeNia.Device.Core
             }
             else
             {
-                str = Convert.ToString(rkys.GetValue("SPNewVersion", "0"));
+                str = Convert.ToString(driversKey.GetValue("SPNewVersion", "0"));
             }
 
             // Close only the subkey that was actually opened; the root key is closed either way.
-            if (rkys != null)
+            if (driversKey != null)
             {
-                rkys.Close();
+                driversKey.Close();
             }
-            driversRegKey.Close();
+            localMachine.Close();
             return str;
         }
 
@@ -190,9 +190,9 @@ namespace ZenbeNia.Device.Core
         /// <summary>
         /// 自动休眠
         /// </summary>
-        public static int AutoSleep(bool Enabled)
+        public static int AutoSleep(bool enabled)
         {
-            if (Enabled)
+            if (enabled)
             {
                 return PosModule.SpAutoSleepEN();
             }
@@ -284,8 +284,8 @@ namespace ZenbeNia.Device.Core
         {
             // The shortcut list lives in flash storage, so its entries survive a reset.
             string path = @"\ResidentFlash\SHOTCUT.txt";
-            string direstory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
-            string currentFile = direstory + "\\" + AppDomain.CurrentDomain.FriendlyName;
+            string directory = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+            string currentFile = directory + "\\" + AppDomain.CurrentDomain.FriendlyName;
             if (string.IsNullOrEmpty(shortcutName))
             {
                 // Strips the last four characters, taking "App.exe" to "App"; a friendly name
@@ -300,19 +300,19 @@ namespace ZenbeNia.Device.Core
                 File.Create(path).Close();
             }
 
-            bool bExits = false;
+            bool bExists = false;
             using (StreamReader sr = new StreamReader(path, Encoding.Default))
             {
                 String content = sr.ReadToEnd();
                 // Any occurrence of the executable path counts as already registered, whatever
                 // shortcut name was used before.
                 if (currentFile != null && content.IndexOf(currentFile) >= 0)
-                    bExits = true;
+                    bExists = true;
             }
 
-            if (bExits)
+            if (bExists)
             {
-                bExits = true;
+                bExists = true;
             }
             else
             {
@@ -326,11 +326,11 @@ namespace ZenbeNia.Device.Core
                     sw.WriteLine(string.Format("\\windows\\桌面\\{0}.lnk\t\"{1}\"", shortcutName, currentFile));
                 }
 
-                bExits = true;
+                bExists = true;
             }
             // Always true: the method returns normally only when the entry exists or has been
             // written, and file errors throw.
-            return bExits;
+            return bExists;
         }
         #endregion
         #region 控制面板

@@ -98,26 +98,26 @@ namespace ZenbeNia.Device.Net
                 throw new ArgumentNullException("uri");
             }
 
-            IPAddress add;
+            IPAddress address;
             try
             {
                 // A literal address is tried first; only if parsing throws is the string looked up
                 // as a host name, and the first IPv4 address returned is used.
-                add = IPAddress.Parse(uri);
+                address = IPAddress.Parse(uri);
             }
             catch
             {
                 try
                 {
                     IPHostEntry hostEntry = Dns.GetHostEntry(uri);
-                    add = hostEntry.AddressList.First(a => a.AddressFamily == AddressFamily.InterNetwork);
+                    address = hostEntry.AddressList.First(a => a.AddressFamily == AddressFamily.InterNetwork);
                 }
                 catch (Exception e)
                 {
                     throw new Exception("Impossible to resolve host or address.", e);
                 }
             }
-            return Send(add, timeout);
+            return Send(address, timeout);
         }
         /// <summary>
         /// 启动PING包
@@ -153,9 +153,9 @@ namespace ZenbeNia.Device.Net
 
             // The address bytes are read as one uint in the machine's byte order, which is how the
             // echo call takes the destination; only IPv4 addresses have the 4 bytes this reads.
-            uint _address = BitConverter.ToUInt32(address.GetAddressBytes(), 0);
+            uint destination = BitConverter.ToUInt32(address.GetAddressBytes(), 0);
             IPOptions ops = new IPOptions(null);
-            IcmpSendEcho2(handle, IntPtr.Zero, IntPtr.Zero, IntPtr.Zero, _address, requestBuffer, (ushort)SendBuffer.Length,
+            IcmpSendEcho2(handle, IntPtr.Zero, IntPtr.Zero, IntPtr.Zero, destination, requestBuffer, (ushort)SendBuffer.Length,
                  ref ops, replyBuffer, 65535, (uint)timeout);
 
             //释放请求包
@@ -298,9 +298,9 @@ namespace ZenbeNia.Device.Net
 
         internal PingOptions(IcmpEchoReply reply)
         {
-            ttl = (int)reply.ttl;
+            ttl = reply.ttl;
             // Don't Fragment is read from bit 0x02 of the reply's flags.
-            dontFragment = ((IPOptions.DontFragmentFlag & reply.flags) > 0) ? true : false;
+            dontFragment = (IPOptions.DontFragmentFlag & reply.flags) > 0;
         }
 
         /// <summary>

@@ -191,9 +191,9 @@ namespace ZenbeNia.Device.Net
         private static void StopListening()
         {
             if(timer!=null){
-                // A due time of -1 suspends the timer without disposing it, so StartListening can
-                // resume it with Change.
-                timer.Change(-1,0);
+                // An infinite due time suspends the timer without disposing it, so StartListening
+                // can resume it with Change.
+                timer.Change(System.Threading.Timeout.Infinite,0);
             }
         }
         
@@ -268,11 +268,11 @@ namespace ZenbeNia.Device.Net
         /// 检测网络情形
         /// </summary>
         /// <returns></returns>
-        public static bool IsOnline(string porName)
+        public static bool IsOnline(string ipOrName)
         {
             try
             {
-                return _ping.Send(porName, _Timeout).status == 0;
+                return _ping.Send(ipOrName, _Timeout).status == 0;
             }
             catch
             {
@@ -286,35 +286,35 @@ namespace ZenbeNia.Device.Net
         /// <returns></returns>
         public static bool CheckCurrentConneting()
         {
-            bool bol=false;
+            bool online=false;
             try
             {
                 // Each probe first asks the module for state 2 and returns true without pinging if
                 // it is set. Otherwise up to three hosts are tried in turn, each waiting up to
                 // 3000 ms, so an offline check can take about 9 seconds.
-                bol = CheckCurrentConneting("203.0.113.10");
-                if (!bol)
+                online = CheckCurrentConneting("203.0.113.10");
+                if (!online)
                 {
-                    bol = CheckCurrentConneting("203.0.113.20");
+                    online = CheckCurrentConneting("203.0.113.20");
                 }
-                if (!bol)
+                if (!online)
                 {
-                    bol = CheckCurrentConneting("www.baidu.com");
+                    online = CheckCurrentConneting("www.baidu.com");
                 }
             }
             catch
             {
-                bol = CheckCurrentConneting("203.0.113.20");
-                if (!bol)
+                online = CheckCurrentConneting("203.0.113.20");
+                if (!online)
                 {
-                    bol = CheckCurrentConneting("203.0.113.10");
+                    online = CheckCurrentConneting("203.0.113.10");
                 }
-                if (!bol)
+                if (!online)
                 {
-                    bol = CheckCurrentConneting("www.baidu.com");
+                    online = CheckCurrentConneting("www.baidu.com");
                 }
             }
-            return bol;
+            return online;
         }
 
         /// <summary>
@@ -324,7 +324,7 @@ namespace ZenbeNia.Device.Net
         /// <remarks>
         ///     查询通讯状态，返回 2 表示通讯中
         /// </remarks>
-        public static bool CheckCurrentConneting(string iporname)
+        public static bool CheckCurrentConneting(string ipOrName)
         {
             // State 2 means a transfer is in progress, so it counts as online without pinging.
             int connection = PosModule.SpQueryConnections();
@@ -333,20 +333,20 @@ namespace ZenbeNia.Device.Net
             {
                 return true;
             }
-            int n = 1;
-            if (string.IsNullOrEmpty(iporname)) {
-                iporname = "www.baidu.com";
+            int status = 1;
+            if (string.IsNullOrEmpty(ipOrName)) {
+                ipOrName = "www.baidu.com";
             }
             try
             {
                 // Any ping exception counts as offline; only a status of 0 is taken as reachable.
-                n = (int)_ping.Send(iporname, _Timeout).status;
+                status = (int)_ping.Send(ipOrName, _Timeout).status;
             }
             catch
             {
-                n = 1;
+                status = 1;
             }
-            return n == 0;
+            return status == 0;
         }
 
         /// <summary>

@@ -100,9 +100,9 @@ namespace ZenbeNia.Device.Net
         {
             if (timer != null)
             {
-                // A due time of -1 stops the timer but keeps it, so a later start re-arms the same
-                // instance.
-                timer.Change(-1, 0);
+                // An infinite due time stops the timer but keeps it, so a later start re-arms the
+                // same instance.
+                timer.Change(Timeout.Infinite, 0);
             }
         }
         #endregion
@@ -179,16 +179,16 @@ namespace ZenbeNia.Device.Net
         #region 取得WIFI信息
         public static string GetFirstWirelessCard()
         {
-            byte[] fic = new byte[50 + 1 + 850];
+            byte[] cardInfo = new byte[50 + 1 + 850];
             try
             {
                 if (PosModule.SpIsWIFILoaded() == (int)ELoadFlag.Loaded)
                 {
-                    if (PosModule.GetFirstWirelessCard(ref fic[0]) == true)
+                    if (PosModule.GetFirstWirelessCard(ref cardInfo[0]) == true)
                     {
                         // The name is taken only from the first 50 bytes, as ASCII with trailing
                         // NULs trimmed.
-                        return Encoding.ASCII.GetString(fic, 0, 50).TrimEnd('\0');
+                        return Encoding.ASCII.GetString(cardInfo, 0, 50).TrimEnd('\0');
                     }
                 }
                 return "";

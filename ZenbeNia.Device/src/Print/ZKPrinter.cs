@@ -260,8 +260,7 @@ namespace ZenbeNia.Device.Print
         {
             // Call this after drawing and before FreePrintPage; freeing first leaves nothing to
             // print.
-            bool tem= zp_page_print();
-            return tem;
+            return zp_page_print();
         }
 
         /// <summary>
@@ -271,8 +270,7 @@ namespace ZenbeNia.Device.Print
         {
             // Width and height are in millimetres; drawing calls made before this succeeds have no
             // page to draw on.
-            bool tem = zp_page_create(pagewidth, pageheight, rotate);
-            return tem;
+            return zp_page_create(pagewidth, pageheight, rotate);
         }
 
         /// <summary>
@@ -281,8 +279,7 @@ namespace ZenbeNia.Device.Print
         /// <returns></returns>
         public bool GotoMarkAny(int maxFeedMm)
         {
-            bool tem = zp_goto_mark_any(maxFeedMm);
-            return tem;
+            return zp_goto_mark_any(maxFeedMm);
         }
 
         /// <summary>
@@ -291,8 +288,7 @@ namespace ZenbeNia.Device.Print
         /// <returns></returns>
         public bool GotoMarkLabel(int maxFeedMm)
         {
-            bool tem= zp_goto_mark_label(maxFeedMm);
-            return tem;
+            return zp_goto_mark_label(maxFeedMm);
         }
 
         /// <summary>
@@ -302,8 +298,7 @@ namespace ZenbeNia.Device.Print
         /// <returns></returns>
         public bool GotoMarkRight(int maxFeedMm)
         {
-            bool tem= zp_goto_mark_right(maxFeedMm);
-            return tem;
+            return zp_goto_mark_right(maxFeedMm);
         }
 
         /// <summary>
@@ -313,8 +308,7 @@ namespace ZenbeNia.Device.Print
         /// <returns></returns>
         public bool GotoMarkLeft(int maxFeedMm)
         {
-           bool tems=  zp_goto_mark_left(maxFeedMm);
-            return tems;
+            return zp_goto_mark_left(maxFeedMm);
         }
 
         /// <summary>
@@ -323,8 +317,7 @@ namespace ZenbeNia.Device.Print
         /// <returns>0:上盖合上 1:上盖打开 </returns>
         public int CheckCoverOpened()
         {
-            int teme= zp_check_cover_opened();
-            return teme;
+            return zp_check_cover_opened();
         }
 
         /// <summary>
@@ -333,8 +326,7 @@ namespace ZenbeNia.Device.Print
         /// <returns>0:有纸 1:缺纸 </returns>
         public int CheckNoPaper()
         {
-            int teme= zp_check_no_paper();
-            return teme;
+            return zp_check_no_paper();
         }
 
         /// <summary>
@@ -355,15 +347,14 @@ namespace ZenbeNia.Device.Print
         /// <summary>
         /// 打开串口参数
         /// </summary>
-        /// <param name="portname">串口号</param>
+        /// <param name="port">串口号</param>
         /// <param name="baudrate">波特率</param>
         /// <returns>True成功 False失败</returns>
-        public bool OpenPort(int portname, int baudrate)
+        public bool OpenPort(int port, int baudrate)
         {
             // The baud rate is widened to the 64-bit unsigned type the native open call takes; a
             // negative int would turn into a very large value.
-            bool tem = zp_open(portname, (ulong)baudrate);
-            return tem;
+            return zp_open(port, (ulong)baudrate);
         }
 
         /// <summary>

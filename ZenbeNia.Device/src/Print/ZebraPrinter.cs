@@ -11,7 +11,7 @@ namespace ZenbeNia.Device.Print
     {
         private string _printCom;
         private string _printmacAddress;
-        private SerialPort OpenPort;
+        private SerialPort _serialPort;
         /// <summary>
         /// 构造函数
         /// </summary>
@@ -34,11 +34,11 @@ namespace ZenbeNia.Device.Print
         {
                         // The port name is built as "COM" plus the stored value, so printCom must
                         // be the bare port number, e.g. "3" gives "COM3", at 115200 baud.
-                        OpenPort = new SerialPort(string.Format("COM{0}", _printCom), 115200);
-            OpenPort.ReadTimeout = 5 * 1000;
-            OpenPort.WriteTimeout = 3 * 1000;
+                        _serialPort = new SerialPort(string.Format("COM{0}", _printCom), 115200);
+            _serialPort.ReadTimeout = 5 * 1000;
+            _serialPort.WriteTimeout = 3 * 1000;
 
-            OpenPort.Open();
+            _serialPort.Open();
 
                         return;
 
@@ -50,9 +50,9 @@ namespace ZenbeNia.Device.Print
         public void CloseZebraPort() {
             
                 // Guards against closing before OpenZebraPort has ever created the port.
-                if (OpenPort != null)
+                if (_serialPort != null)
                 {
-                    OpenPort.Close();
+                    _serialPort.Close();
                 }
                 return ;
 

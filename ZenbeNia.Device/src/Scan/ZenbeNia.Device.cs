@@ -8,7 +8,7 @@ namespace ZenbeNia.Device.Scan
 	{
 
 
-		static string filediretCe;
+		static string fileDirectory;
 
 		static string errorsSound;
 
@@ -24,7 +24,7 @@ namespace ZenbeNia.Device.Scan
 
 		public static ScanSoundType _scansoundtype;
 
-		private static int dim2barlenght;
+		private static int dim2BarLength;
 		/// <summary>
 		/// Runs once before any Scanner member is used. It resolves the three sound file paths next
 		/// to the assembly, records which of them exist, then reads the feedback mode from the
@@ -35,10 +35,10 @@ namespace ZenbeNia.Device.Scan
 			// CodeBase is used here as a plain path. GetDirectoryName then gives the folder that
 			// is combined with each wav file name.
 			string text = System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase;
-			Scanner.filediretCe = System.IO.Path.GetDirectoryName(text);
-			Scanner.errorsSound =  string.Format("{0}\\ScanError.wav",Scanner.filediretCe);
-			Scanner.scanSound =   string.Format("{0}\\ScanSound.wav",Scanner.filediretCe);
-			Scanner.emptySound =  string.Format("{0}\\ScanEmpty.wav",Scanner.filediretCe);
+			Scanner.fileDirectory = System.IO.Path.GetDirectoryName(text);
+			Scanner.errorsSound =  string.Format("{0}\\ScanError.wav",Scanner.fileDirectory);
+			Scanner.scanSound =   string.Format("{0}\\ScanSound.wav",Scanner.fileDirectory);
+			Scanner.emptySound =  string.Format("{0}\\ScanEmpty.wav",Scanner.fileDirectory);
 			Scanner.isExistsErrorsSound = false;
 			Scanner.isExistsScanSound = false;
 			Scanner.isExistsEmptySound = false;
@@ -47,7 +47,7 @@ namespace ZenbeNia.Device.Scan
 			Scanner._scansoundtype = ScanSoundType.Sound;
 			// Size in bytes of the buffer handed to the native scan call, and so the longest
 			// barcode that can be returned. Dim2BarLen can change it for later scans.
-			Scanner.dim2barlenght = 2048;
+			Scanner.dim2BarLength = 2048;
 			if (System.IO.File.Exists(Scanner.errorsSound))
 			{
 				Scanner.isExistsErrorsSound = true;
@@ -74,11 +74,11 @@ namespace ZenbeNia.Device.Scan
 		{
 			get
 			{
-				return Scanner.dim2barlenght;
+				return Scanner.dim2BarLength;
 			}
 			set
 			{
-				Scanner.dim2barlenght = value;
+				Scanner.dim2BarLength = value;
 			}
 		}
 
@@ -103,18 +103,17 @@ namespace ZenbeNia.Device.Scan
 			{
 				// The buffer is allocated fresh on every call, so bytes the device does not write
 				// stay zero. The trailing zeros are trimmed below.
-				byte[] array = new byte[dim2barlenght];
+				byte[] array = new byte[dim2BarLength];
 				// Passing ref array[0] pins the first element, so the native side writes straight
-				// into the managed buffer. If dim2barlenght is 0, indexing array[0] throws and the
+				// into the managed buffer. If dim2BarLength is 0, indexing array[0] throws and the
 				// caller gets "Scan Error!".
-				PosModule.SpStartScan(ref array[0], dim2barlenght);
+				PosModule.SpStartScan(ref array[0], dim2BarLength);
 				// Decodes the whole buffer as ASCII, so any byte above 127 becomes '?'.
 				// StartScanDim2 takes an Encoding for multibyte data.
-				string text = Encoding.ASCII.GetString(array, 0, dim2barlenght);
-				// new char[1] holds one '\0'. TrimEnd therefore strips only the NUL padding. For
-				// example, 13 digits in a 2048-byte buffer give a 13-character string.
-				char[] trimChars = new char[1];
-				text = text.TrimEnd(trimChars);
+				string text = Encoding.ASCII.GetString(array, 0, dim2BarLength);
+				// TrimEnd('\0') strips only the NUL padding. For example, 13 digits in a 2048-byte
+				// buffer give a 13-character string.
+				text = text.TrimEnd('\0');
 				// ScanType.None skips the reminder. In this overload the reminder comes after
 				// decoding, while StartScanDim2 gives it before decoding.
 				if (mode != ScanType.None)
@@ -135,10 +134,10 @@ namespace ZenbeNia.Device.Scan
 			string result;
 			try
 			{
-				byte[] array = new byte[dim2barlenght];
+				byte[] array = new byte[dim2BarLength];
 				// This calls the uint overload of SpStartScan. Both overloads bind to the same
 				// native export.
-				PosModule.SpStartScan(ref array[0], (uint)dim2barlenght);
+				PosModule.SpStartScan(ref array[0], (uint)dim2BarLength);
 				if (mode != ScanType.None)
 				{
 					PosModule.SpScanReminder((int)mode);
@@ -146,9 +145,8 @@ namespace ZenbeNia.Device.Scan
 				// Decoding the full buffer can turn a multibyte character cut off at the buffer
 				// end into a replacement character. NUL padding decodes to '\0' under UTF-8 and is
 				// trimmed below.
-				string barStr = coder.GetString(array, 0, dim2barlenght);
-				char[] trimChars = new char[1];
-				result = barStr.TrimEnd(trimChars);
+				string barStr = coder.GetString(array, 0, dim2BarLength);
+				result = barStr.TrimEnd('\0');
 			}
 			catch
 			{
@@ -163,14 +161,12 @@ namespace ZenbeNia.Device.Scan
 		}
 
 		/// <summary>
-		/// The parameter hides the static field of the same name, so the mode passed in is used,
-		/// not the one read from the registry. A value outside the five listed cases gives no
-		/// feedback at all.
+		/// The mode passed in is used, not the one read from the registry. A value outside the
+		/// five listed cases gives no feedback at all.
 		/// </summary>
-		public static void ScanSuccessSound(ScanSoundType _scansoundtype)
+		public static void ScanSuccessSound(ScanSoundType soundType)
 		{
-			ScanSoundType ScanSoundType = _scansoundtype;
-			switch (ScanSoundType)
+			switch (soundType)
 			{
 			case ScanSoundType.Sound:
 				// A ScanSound.wav in the assembly folder takes priority over the built-in scan
@@ -272,11 +268,11 @@ namespace ZenbeNia.Device.Scan
 			PosModule.SpReSetScan();
 		}
 
-		public static bool SetScanBarcodeType(BarcodeType btypt, bool canuser)
+		public static bool SetScanBarcodeType(BarcodeType barcodeType, bool enable)
 		{
 			// True only when the native call returns exactly 1. The third argument is always
 			// passed as 0.
-			return PosModule.SpSetScanCode((int)btypt, canuser, 0) == 1;
+			return PosModule.SpSetScanCode((int)barcodeType, enable, 0) == 1;
 		}
 
 		public static void StartScanToPc()
@@ -292,24 +288,24 @@ namespace ZenbeNia.Device.Scan
 		/// </summary>
 		private static ScanSoundType GetScanSound()
 		{
-			Microsoft.Win32.RegistryKey currentUser = Microsoft.Win32.Registry.LocalMachine;
-			Microsoft.Win32.RegistryKey WKey = currentUser.OpenSubKey("Drivers\\BuiltIn\\SalesPIOCtr", true);
+			Microsoft.Win32.RegistryKey localMachine = Microsoft.Win32.Registry.LocalMachine;
+			Microsoft.Win32.RegistryKey driverKey = localMachine.OpenSubKey("Drivers\\BuiltIn\\SalesPIOCtr", true);
 			int num;
-			if (WKey == null)
+			if (driverKey == null)
 			{
 				num = 0;
 			}
 			else
 			{
 				// "0" is the default when the key exists but has no ScanSound value.
-				num = Convert.ToInt32(WKey.GetValue("ScanSound", "0"));
+				num = Convert.ToInt32(driverKey.GetValue("ScanSound", "0"));
 			}
-			if (WKey != null)
+			if (driverKey != null)
 			{
-				WKey.Close();
+				driverKey.Close();
 			}
 			// This closes the LocalMachine root handle itself, not just the subkey.
-			currentUser.Close();
+			localMachine.Close();
 			return (ScanSoundType)num;
 		}
 
@@ -629,9 +625,9 @@ namespace ZenbeNia.Device.Scan
 			return "";
 		}
 
-		public static void SetTrigger(int ScanType)
+		public static void SetTrigger(int mode)
 		{
-			PosModule.SpSetTrigger(ScanType);
+			PosModule.SpSetTrigger(mode);
 		}
 	}
 }
@@ -879,8 +875,7 @@ namespace ZenbeNia.Device.Print
 		/// </summary>
 		public static int Initilize(PrintDeviceType devicetype)
 		{
-			PrintDeviceType PrintDeviceType = devicetype;
-			if (PrintDeviceType == PrintDeviceType.Bluetooth)
+			if (devicetype == PrintDeviceType.Bluetooth)
 			{
 				return PosModule.SpBTPrintInit();
 			}

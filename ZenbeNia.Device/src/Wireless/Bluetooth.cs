@@ -11,7 +11,7 @@ namespace ZenbeNia.Device.Wireless
     public class Bluetooth
     {
         private SerialPort serialPort;
-        private System.Windows.Forms.Control c;
+        private System.Windows.Forms.Control control;
         private GetDateHandler dataReceived;
         /// <summary>
         /// 数据接收事件
@@ -48,12 +48,12 @@ namespace ZenbeNia.Device.Wireless
         {
             if (dataReceived != null)
             {
-                if (c != null)
+                if (control != null)
                 {
                     // Control.BeginInvoke queues the handler on the control's UI thread without
                     // waiting, so a Close on that thread cannot deadlock with this event thread;
                     // without a control, handlers run on the serial port's event thread.
-                    c.BeginInvoke(dataReceived, false, e.EventType.ToString());
+                    control.BeginInvoke(dataReceived, false, e.EventType.ToString());
                 }
                 else
                 {
@@ -76,7 +76,7 @@ namespace ZenbeNia.Device.Wireless
             String indata = "";
             int bufferSize = 1024 * 1;
             byte[] data = new byte[bufferSize];
-            using (MemoryStream recret = new MemoryStream())
+            using (MemoryStream received = new MemoryStream())
             {
                 int readCount = 0;
                 // Reading continues until no bytes are waiting, so data that arrives in several
@@ -86,20 +86,20 @@ namespace ZenbeNia.Device.Wireless
                     readCount = sp.Read(data, 0, bufferSize);
                     if (readCount > 0)
                     {
-                        recret.Write(data, 0, readCount);
+                        received.Write(data, 0, readCount);
                     }
                 } while (sp.BytesToRead > 0);
-                byte[] sdata = recret.ToArray();
+                byte[] sdata = received.ToArray();
                 // ASCII decoding turns any byte above 0x7F into '?', so non-ASCII data is not
                 // passed on intact.
                 indata = Encoding.ASCII.GetString(sdata, 0, sdata.Length);
-                recret.Close();
+                received.Close();
             }
             if (dataReceived != null)
             {
-                if (c != null)
+                if (control != null)
                 {
-                    c.BeginInvoke(dataReceived, true, indata);
+                    control.BeginInvoke(dataReceived, true, indata);
                 }
                 else
                 {
@@ -114,7 +114,7 @@ namespace ZenbeNia.Device.Wireless
         /// <param name="ctl">界面控件</param>
         public void ShowControl(System.Windows.Forms.Control ctl)
         {
-            c = ctl;
+            control = ctl;
         }
 
 
