@@ -21,7 +21,7 @@ namespace ZenbeNia.Tests
             Device.Readings();
             FrmMenu menu = Device.Show<FrmMenu>();
             List<string> opened = new List<string>();
-            foreach (string tile in new[] { "pbSys", "pbPrint", "pbWIFI", "pbGPRS", "pbScan", "pbBattary" })
+            foreach (string tile in new[] { "pbSys", "pbPrint", "pbWIFI", "pbGPRS", "pbScan", "pbBattery" })
             {
                 opened.Add(Device.Modal(() => Device.Click(menu, tile), screen => Device.Key(screen, Keys.Escape)));
             }
@@ -40,7 +40,7 @@ namespace ZenbeNia.Tests
             Device.Click(form, "btnSerialNumber");
             Device.Click(form, "btnSysVersion");
             Device.Click(form, "btnVersion");
-            Device.Click(form, "btnChackNK");
+            Device.Click(form, "btnCheckNK");
             Device.Click(form, "btnSimCardImsi");
             Device.Click(form, "btnAllSerialNumber");
             Assert.Equal(new[] { "SN42", "2 (物流)", "301", "合法内核", "460001234567890", "SP-2.1.7" },
@@ -50,7 +50,7 @@ namespace ZenbeNia.Tests
             Device.Click(form, "btnShowControlPanel");
             Device.Get<TextBox>(form, "txtTime").Text = "2026-12-14 08:30:00";
             Assert.Equal("设置成功！", Device.Modal(() => Device.Click(form, "btnChangeSysTime")));
-            Device.Get<RadioButton>(form, "rdbHiden").Checked = true;
+            Device.Get<RadioButton>(form, "rdbHidden").Checked = true;
             Assert.Equal("设置成功！", Device.Modal(() => Device.Click(form, "btnTastBarVisible")));
             Device.Get<RadioButton>(form, "rbSoftKeyboard").Checked = true;
             Device.Click(form, "btnSetCurrentIM");
@@ -86,7 +86,7 @@ namespace ZenbeNia.Tests
             Device.Readings();
             FrmSystem form = Device.Show<FrmSystem>();
             Device.Readings("nk=0\n");
-            Device.Click(form, "btnChackNK");
+            Device.Click(form, "btnCheckNK");
             Assert.Equal("非法内核", Device.Text(form, "lblNK"));
             Assert.Equal("获取失败或卡不存在！", Device.Modal(() => Device.Click(form, "btnSimCardImsi")));
             Device.Get<TextBox>(form, "txtTime").Text = "14th of never";

@@ -85,14 +85,14 @@ namespace ZenbeNia.DeviceTest2
 		{
 			try
 			{
-				int num = 0;
+				int failures = 0;
 				// Up to four dial attempts in all: after each of the first three failures it hangs
 				// up, waits one second and redials, and the fourth failure gives up.
 				while (!NetworkUtility.ConnectGprsNet(ref gprsSignal))
 				{
-					num++;
+					failures++;
 
-					if (num > 3)
+					if (failures > 3)
 					{
 						MessageBox.Show("拨号失败，请重新拨号！！");
 						// Only this branch and the weak-signal branch of ConnectState re-enable
@@ -120,7 +120,7 @@ namespace ZenbeNia.DeviceTest2
 		public void ConnectState()
 		{
 			// Type 1 selects the network captions, anything else the base-station captions.
-			GetLblName(1);
+			SetLblName(1);
 			lblSignal.Text = gprsSignal.ToString();
 
 			// 99 must be tested first because it is above 20 and would otherwise show as a good
@@ -202,25 +202,25 @@ namespace ZenbeNia.DeviceTest2
 		/// </summary>
 		private void NetState()
 		{
-			GetLblName(2);
-			int num = NetworkUtility.Semaphore;
-			lblSignal.Text = num.ToString();
-			if (num == 99)
+			SetLblName(2);
+			int signal = NetworkUtility.Semaphore;
+			lblSignal.Text = signal.ToString();
+			if (signal == 99)
 			{
 				lblReal.Text = "搜索不到网络";
 				lblNetStatus.Text = "未连接";
 			}
-			else if (num >= 20)
+			else if (signal >= 20)
 			{
 				lblReal.Text = "好";
 				lblNetStatus.Text = "已连接";
 			}
-			else if (num >= 15)
+			else if (signal >= 15)
 			{
 				lblReal.Text = "中等";
 				lblNetStatus.Text = "已连接";
 			}
-			else if (num >= 8)
+			else if (signal >= 8)
 			{
 				lblReal.Text = "低";
 				lblNetStatus.Text = "已连接";
@@ -238,9 +238,9 @@ namespace ZenbeNia.DeviceTest2
 			NetState();
 		}
 
-		private void GetLblName(int NameType)
+		private void SetLblName(int nameType)
 		{
-			if (NameType == 1)
+			if (nameType == 1)
 			{
 				label2.Text = "当前网络状态:";
 				label4.Text = "实际网络信号强度:";
@@ -259,7 +259,7 @@ namespace ZenbeNia.DeviceTest2
 		private void FrmGprs_KeyDown(object sender, KeyEventArgs e)
 		{
 			//如果按下Esc键
-			if (e.KeyValue == 27)
+			if (e.KeyValue == (int)Keys.Escape)
 			{
 				Close();
 			}

@@ -11,7 +11,7 @@ namespace ZenbeNia.DeviceTest2
     {
         private System.Windows.Forms.PictureBox pbWIFI;
         private System.Windows.Forms.PictureBox pbPrint;
-        private System.Windows.Forms.PictureBox pbBattary;
+        private System.Windows.Forms.PictureBox pbBattery;
         private System.Windows.Forms.PictureBox pbGPRS;
         private System.Windows.Forms.PictureBox pbScan;
         private System.Windows.Forms.PictureBox pbSys;
@@ -40,7 +40,7 @@ namespace ZenbeNia.DeviceTest2
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FrmMenu));
             this.pbWIFI = new System.Windows.Forms.PictureBox();
             this.pbPrint = new System.Windows.Forms.PictureBox();
-            this.pbBattary = new System.Windows.Forms.PictureBox();
+            this.pbBattery = new System.Windows.Forms.PictureBox();
             this.pbGPRS = new System.Windows.Forms.PictureBox();
             this.pbScan = new System.Windows.Forms.PictureBox();
             this.pbSys = new System.Windows.Forms.PictureBox();
@@ -65,14 +65,14 @@ namespace ZenbeNia.DeviceTest2
             this.pbPrint.Size = new System.Drawing.Size(80, 80);
             this.pbPrint.Click += new System.EventHandler(this.pbPrint_Click);
             // 
-            // pbBattary
+            // pbBattery
             // 
-            this.pbBattary.BackColor = System.Drawing.SystemColors.ActiveCaptionText;
-            this.pbBattary.Image = ((System.Drawing.Image)(resources.GetObject("pbBattary.Image")));
-            this.pbBattary.Location = new System.Drawing.Point(122, 176);
-            this.pbBattary.Name = "pbBattary";
-            this.pbBattary.Size = new System.Drawing.Size(80, 80);
-            this.pbBattary.Click += new System.EventHandler(this.pbBattary_Click);
+            this.pbBattery.BackColor = System.Drawing.SystemColors.ActiveCaptionText;
+            this.pbBattery.Image = ((System.Drawing.Image)(resources.GetObject("pbBattery.Image")));
+            this.pbBattery.Location = new System.Drawing.Point(122, 176);
+            this.pbBattery.Name = "pbBattery";
+            this.pbBattery.Size = new System.Drawing.Size(80, 80);
+            this.pbBattery.Click += new System.EventHandler(this.pbBattery_Click);
             // 
             // pbGPRS
             // 
@@ -118,7 +118,7 @@ namespace ZenbeNia.DeviceTest2
             this.Controls.Add(this.pbSys);
             this.Controls.Add(this.pbScan);
             this.Controls.Add(this.pbGPRS);
-            this.Controls.Add(this.pbBattary);
+            this.Controls.Add(this.pbBattery);
             this.Controls.Add(this.pbPrint);
             this.Controls.Add(this.pbWIFI);
             this.Controls.Add(this.label1);
@@ -216,7 +216,7 @@ namespace ZenbeNia.DeviceTest2
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void pbBattary_Click(object sender, EventArgs e)
+        private void pbBattery_Click(object sender, EventArgs e)
         {
             Form form = new FrmBattery();
             form.ShowDialog();

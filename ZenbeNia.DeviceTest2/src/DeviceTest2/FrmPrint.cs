@@ -49,7 +49,7 @@ namespace ZenbeNia.DeviceTest2
 
         private void FrmPrint_KeyDown(object sender, KeyEventArgs e)
         {
-            if (e.KeyValue == 27)
+            if (e.KeyValue == (int)Keys.Escape)
             {
                 Close();
             }

@@ -34,7 +34,7 @@ namespace ZenbeNia.DeviceTest2
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Form1_Load(object sender, EventArgs e)
+        private void FrmScan_Load(object sender, EventArgs e)
         {
             //初始化系统
             Sys.Initilize();
@@ -67,7 +67,7 @@ namespace ZenbeNia.DeviceTest2
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Form1_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        private void FrmScan_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             //关闭扫描管理
             Scanner.Deinitilize();
@@ -84,13 +84,13 @@ namespace ZenbeNia.DeviceTest2
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Form1_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
+        private void FrmScan_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
             //扫描到数据
             string strCodes = string.Empty;
-            // Only key value 131 starts a scan. 8 (Backspace) clears the list and 27 (Escape)
-            // closes the form.
-            if (e.KeyValue == 131)
+            // Only the scan key (F20, key value 131) starts a scan. Backspace clears the list and
+            // Escape closes the form.
+            if (e.KeyValue == (int)Keys.F20)
             {
                 //将扫描数据转码显示
                 Encoding coder = Encoding.ASCII;
@@ -141,14 +141,13 @@ namespace ZenbeNia.DeviceTest2
                     txtBarcode.Select(txtBarcode.TextLength, 0);
                     txtBarcode.ScrollToCaret();
                 }
-                string codetype = Scanner.GetCodeType();
-                txtCodeType.Text = codetype;
+                txtCodeType.Text = Scanner.GetCodeType();
             }
-            else if (e.KeyValue == 8)
+            else if (e.KeyValue == (int)Keys.Back)
             {
                 btnClean_Click(null, null);
             }
-            else if (e.KeyValue == 27)
+            else if (e.KeyValue == (int)Keys.Escape)
             {
                 Close();
             }
@@ -196,7 +195,7 @@ namespace ZenbeNia.DeviceTest2
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void brnExit_Click(object sender, EventArgs e)
+        private void btnExit_Click(object sender, EventArgs e)
         {
             Close();
         }
@@ -261,7 +260,7 @@ namespace ZenbeNia.DeviceTest2
         private System.Windows.Forms.Label label2;
         private System.Windows.Forms.ComboBox cbbHint;
         private System.Windows.Forms.Label label1;
-        private System.Windows.Forms.Button brnExit;
+        private System.Windows.Forms.Button btnExit;
         private System.Windows.Forms.Button btnClean;
         private System.Windows.Forms.TextBox txtBarcode;
         private System.Windows.Forms.ComboBox cbbScanCode;
@@ -292,7 +291,7 @@ namespace ZenbeNia.DeviceTest2
             this.label2 = new System.Windows.Forms.Label();
             this.cbbHint = new System.Windows.Forms.ComboBox();
             this.label1 = new System.Windows.Forms.Label();
-            this.brnExit = new System.Windows.Forms.Button();
+            this.btnExit = new System.Windows.Forms.Button();
             this.btnClean = new System.Windows.Forms.Button();
             this.txtBarcode = new System.Windows.Forms.TextBox();
             this.cbbScanCode = new System.Windows.Forms.ComboBox();
@@ -339,14 +338,14 @@ namespace ZenbeNia.DeviceTest2
             this.label1.Size = new System.Drawing.Size(74, 20);
             this.label1.Text = "提示";
             // 
-            // brnExit
+            // btnExit
             // 
-            this.brnExit.Location = new System.Drawing.Point(163, 234);
-            this.brnExit.Name = "brnExit";
-            this.brnExit.Size = new System.Drawing.Size(72, 29);
-            this.brnExit.TabIndex = 13;
-            this.brnExit.Text = "返回菜单";
-            this.brnExit.Click += new System.EventHandler(this.brnExit_Click);
+            this.btnExit.Location = new System.Drawing.Point(163, 234);
+            this.btnExit.Name = "btnExit";
+            this.btnExit.Size = new System.Drawing.Size(72, 29);
+            this.btnExit.TabIndex = 13;
+            this.btnExit.Text = "返回菜单";
+            this.btnExit.Click += new System.EventHandler(this.btnExit_Click);
             // 
             // btnClean
             // 
@@ -423,15 +422,15 @@ namespace ZenbeNia.DeviceTest2
             this.Controls.Add(this.label2);
             this.Controls.Add(this.cbbHint);
             this.Controls.Add(this.label1);
-            this.Controls.Add(this.brnExit);
+            this.Controls.Add(this.btnExit);
             this.Controls.Add(this.btnClean);
             this.Controls.Add(this.txtBarcode);
             this.KeyPreview = true;
             this.Name = "FrmScan";
             this.Text = "扫描";
-            this.Load += new System.EventHandler(this.Form1_Load);
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.Form1_Closing);
-            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Form1_KeyDown);
+            this.Load += new System.EventHandler(this.FrmScan_Load);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.FrmScan_Closing);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.FrmScan_KeyDown);
             this.ResumeLayout(false);
         }
 

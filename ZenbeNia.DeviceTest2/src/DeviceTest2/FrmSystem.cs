@@ -16,7 +16,7 @@ namespace ZenbeNia.DeviceTest2
     public class FrmSystem : Form
     {
         private Button btnAllSerialNumber;
-        private Button btnChackNK;
+        private Button btnCheckNK;
         private Button btnChangeSysTime;
         private Button btnChangeToAcross;
         private Button btnCamera;
@@ -49,7 +49,7 @@ namespace ZenbeNia.DeviceTest2
         private RadioButton rbSoftKeyboard;
         private RadioButton rbSpell;
         private RadioButton rbWrite;
-        private RadioButton rdbHiden;
+        private RadioButton rdbHidden;
         private RadioButton rdbShow;
         private TabControl tabControl1;
         private TabPage tabPage1;
@@ -65,23 +65,20 @@ namespace ZenbeNia.DeviceTest2
 
         private void btnAllSerialNumber_Click(object sender, EventArgs e)
         {
-            string str = Sys.FullSerialNumber();
-            this.txtAllSerialNumber.Text = str;
+            this.txtAllSerialNumber.Text = Sys.FullSerialNumber();
         }
 
         private void btnCamera_Click(object sender, EventArgs e)
         {
             try
             {
-                string fileName = string.Format(@"\Windows\CameraTest.exe", new object[0]);
-                string str2 = string.Empty;
+                string fileName = @"\Windows\CameraTest.exe";
                 using (Process process = new Process())
                 {
                     process.StartInfo.FileName = fileName;
                     process.Start();
                     // WaitForExit blocks the form until the launched program ends.
                     process.WaitForExit();
-                    str2 = process.ExitCode.ToString();
                     process.Close();
                 }
             }
@@ -91,7 +88,7 @@ namespace ZenbeNia.DeviceTest2
             }
         }
 
-        private void btnChackNK_Click(object sender, EventArgs e)
+        private void btnCheckNK_Click(object sender, EventArgs e)
         {
             if (Sys.IsSupoinNK())
             {
@@ -261,13 +258,13 @@ namespace ZenbeNia.DeviceTest2
         {
             try
             {
-                // rdbShow and rdbHiden share panel2, so checking one clears the other. rdbShow
+                // rdbShow and rdbHidden share panel2, so checking one clears the other. rdbShow
                 // starts checked.
                 if (this.rdbShow.Checked)
                 {
                     Sys.TastBarVisible(true);
                 }
-                else if (this.rdbHiden.Checked)
+                else if (this.rdbHidden.Checked)
                 {
                     Sys.TastBarVisible(false);
                 }
@@ -312,9 +309,9 @@ namespace ZenbeNia.DeviceTest2
 
         private void FrmSystem_KeyDown(object sender, KeyEventArgs e)
         {
-            // 0x1b is the Escape key code. The form only sees it while a child control has focus
-            // because KeyPreview is set to true in InitializeComponent.
-            if (e.KeyValue == 0x1b)
+            // The form only sees Escape while a child control has focus because KeyPreview is set
+            // to true in InitializeComponent.
+            if (e.KeyValue == (int)Keys.Escape)
             {
                 this.CloseForm();
             }
@@ -337,10 +334,10 @@ namespace ZenbeNia.DeviceTest2
         /// Maps input-method codes 0 to 5 to display names. Any other code returns an empty string,
         /// which clears the label.
         /// </summary>
-        public string GetCurrentIMName(int CurrentIM)
+        public string GetCurrentIMName(int currentIM)
         {
             string str = "";
-            switch (CurrentIM)
+            switch (currentIM)
             {
                 case 0:
                     str = "数字";
@@ -412,7 +409,7 @@ namespace ZenbeNia.DeviceTest2
             this.lblSimCardImsi = new Label();
             this.btnSimCardImsi = new Button();
             this.lblNK = new Label();
-            this.btnChackNK = new Button();
+            this.btnCheckNK = new Button();
             this.txtTime = new TextBox();
             this.btnChangeSysTime = new Button();
             this.btnCamera = new Button();
@@ -428,7 +425,7 @@ namespace ZenbeNia.DeviceTest2
             this.lblCurrentIM = new Label();
             this.btnCurrentIM = new Button();
             this.panel2 = new Panel();
-            this.rdbHiden = new RadioButton();
+            this.rdbHidden = new RadioButton();
             this.rdbShow = new RadioButton();
             this.btnTastBarVisible = new Button();
             this.panel1 = new Panel();
@@ -466,7 +463,7 @@ namespace ZenbeNia.DeviceTest2
             this.tabPage1.Controls.Add(this.lblSimCardImsi);
             this.tabPage1.Controls.Add(this.btnSimCardImsi);
             this.tabPage1.Controls.Add(this.lblNK);
-            this.tabPage1.Controls.Add(this.btnChackNK);
+            this.tabPage1.Controls.Add(this.btnCheckNK);
             this.tabPage1.Controls.Add(this.txtTime);
             this.tabPage1.Controls.Add(this.btnChangeSysTime);
             this.tabPage1.Controls.Add(this.btnCamera);
@@ -506,12 +503,12 @@ namespace ZenbeNia.DeviceTest2
             this.lblNK.Location = new Point(0x60, 80);
             this.lblNK.Name = "lblNK";
             this.lblNK.Size = new Size(0x7d, 20);
-            this.btnChackNK.Location = new Point(3, 80);
-            this.btnChackNK.Name = "btnChackNK";
-            this.btnChackNK.Size = new Size(0x57, 20);
-            this.btnChackNK.TabIndex = 0x70;
-            this.btnChackNK.Text = "内核检测";
-            this.btnChackNK.Click += new EventHandler(this.btnChackNK_Click);
+            this.btnCheckNK.Location = new Point(3, 80);
+            this.btnCheckNK.Name = "btnCheckNK";
+            this.btnCheckNK.Size = new Size(0x57, 20);
+            this.btnCheckNK.TabIndex = 0x70;
+            this.btnCheckNK.Text = "内核检测";
+            this.btnCheckNK.Click += new EventHandler(this.btnCheckNK_Click);
             this.txtTime.Location = new Point(0x62, 0x99);
             this.txtTime.Name = "txtTime";
             this.txtTime.Size = new Size(0x88, 0x17);
@@ -586,18 +583,18 @@ namespace ZenbeNia.DeviceTest2
             this.btnCurrentIM.TabIndex = 0x75;
             this.btnCurrentIM.Text = "当前输入法";
             this.btnCurrentIM.Click += new EventHandler(this.btnCurrentIM_Click);
-            this.panel2.Controls.Add(this.rdbHiden);
+            this.panel2.Controls.Add(this.rdbHidden);
             this.panel2.Controls.Add(this.rdbShow);
             this.panel2.Controls.Add(this.btnTastBarVisible);
             this.panel2.Location = new Point(1, 0x38);
             this.panel2.Name = "panel2";
             this.panel2.Size = new Size(0xe1, 0x19);
-            this.rdbHiden.Location = new Point(0x91, 3);
-            this.rdbHiden.Name = "rdbHiden";
-            this.rdbHiden.Size = new Size(0x39, 20);
-            this.rdbHiden.TabIndex = 0x5c;
-            this.rdbHiden.TabStop = false;
-            this.rdbHiden.Text = "掩藏";
+            this.rdbHidden.Location = new Point(0x91, 3);
+            this.rdbHidden.Name = "rdbHidden";
+            this.rdbHidden.Size = new Size(0x39, 20);
+            this.rdbHidden.TabIndex = 0x5c;
+            this.rdbHidden.TabStop = false;
+            this.rdbHidden.Text = "掩藏";
             this.rdbShow.Checked = true;
             this.rdbShow.Location = new Point(0x58, 3);
             this.rdbShow.Name = "rdbShow";

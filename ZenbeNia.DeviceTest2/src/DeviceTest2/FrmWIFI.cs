@@ -204,7 +204,7 @@ namespace ZenbeNia.DeviceTest2
 
             // The caption reflects the state at open. A value of 1 means the module is loaded, so
             // the button offers to switch it off.
-            if (WifiUtility.SpWifiLoad == 1)
+            if (WifiUtility.SpWifiLoad == (int)ELoadFlag.Loaded)
             {
                 btnWifiAutoLoader.Text = "关闭WIFI";
                 lblWifiAutoLoader.Text = "WIFI已经加载";
@@ -236,7 +236,7 @@ namespace ZenbeNia.DeviceTest2
 
           // SpWifiAutoLoader toggles the module. The state must be read before the call to know
           // which way it goes and which captions to set.
-          if (PosModule.spIsWIFILoaded() == 1)
+          if (PosModule.spIsWIFILoaded() == (int)ELoadFlag.Loaded)
             {
                 lblWifiAutoLoader.Text = "WIFI关闭中...";
                 // The next call blocks the UI thread. Repainting now lets the "in progress" text
@@ -333,30 +333,30 @@ namespace ZenbeNia.DeviceTest2
         /// <returns></returns>
         private string GetRealSemph()
         {
-            int CurrentSemph = WifiUtility.RealSemph;
+            int rssi = WifiUtility.RealSemph;
             // 0 is taken as no reading. Other values are banded as whole numbers: -92 is no
             // signal, -80 poor, -72 fair, -65 good and -55 very good.
-            if (CurrentSemph == 0)
+            if (rssi == 0)
             {
                 return "未连接或未获取到信号";
             }
-            else if (CurrentSemph <= -90)
+            else if (rssi <= -90)
             {
                 return "无信号";
             }
-            else if (CurrentSemph >= -89 && CurrentSemph < -75)
+            else if (rssi >= -89 && rssi < -75)
             {
                 return "信号差";
             }
-            else if (CurrentSemph >= -75 && CurrentSemph < -70)
+            else if (rssi >= -75 && rssi < -70)
             {
                 return "信号一般";
             }
-            else if (CurrentSemph >= -70 && CurrentSemph < -60)
+            else if (rssi >= -70 && rssi < -60)
             {
                 return "信号好";
             }
-            else if (CurrentSemph >= -60)
+            else if (rssi >= -60)
             {
                 return "信号很好";
             }

@@ -327,7 +327,7 @@ namespace ZenbeNia.Device.Example
         private void FrmBattery_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
             //处理escape键关闭
-            if (e.KeyValue == 27)
+            if (e.KeyValue == (int)Keys.Escape)
             {
                 // Escape closes the form, matching the scan screen.
                 Close();
